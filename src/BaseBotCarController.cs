@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+
+/// <summary>
+/// Bot car that adds nothing to BaseCarController.
+/// </summary>
+public class BaseBotCarController : BaseCarController
+{
+
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Single-instance overlay in which duplicates destroy themselves. It blocks all input from Start
+/// until disabled.
+/// </summary>
+public class LoadingView : BaseDialog 
+{
+
+    public static LoadingView ins;
+
+    public Text waitingLabel;
+
+    private void Awake()
+    {
+        if (ins == null)
+        {
+            ins = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    public void Start()
+    {
+        waitingLabel.text = string.Empty;
+        MainBootstrapper.blockAllInput = true;
+    }
+
+    public void OnDisable()
+    {
+        // Input is released whenever the view is disabled, not only when it is destroyed.
+        MainBootstrapper.blockAllInput = false;
+    }
+
+    public void ShowWaitText(string text)
+    {
+        waitingLabel.enabled = true;
+        waitingLabel.text = text;
+    }
+}
