@@ -5,7 +5,7 @@ using Lean.Localization;
 using SmartLocalization;
 using UnityEngine;
 
-[SerializeField]
+[System.Serializable]
 public class LocalizatonModel
 {
     public Languages language;

@@ -1,0 +1,148 @@
+// Stand-in for UnityEngine.Resources and TextAsset (Unity engine): loads the game's Resources folder; prefabs are text files listing their scripts, art is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this("") { }
+
+        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
+
+        internal TextAsset(byte[] bytes) { data = bytes; }
+
+        public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
+        public byte[] bytes { get { return data; } }
+        public override string ToString() { return text; }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly string[] images = { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
+        static readonly string[] sounds = { ".wav", ".mp3", ".ogg" };
+
+        /// <summary>The folder read; the environment variable UNITY_RESOURCES_PATH moves it.</summary>
+        public static string Root
+        {
+            get { return Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type type)
+        {
+            var file = Find(path, type);
+            return file == null ? null : LoadFile(file, type);
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var dir = Path.Combine(Root, path);
+            if (!Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".meta"))
+                .OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => LoadFile(f, typeof(T)) as T).Where(o => o != null).ToArray();
+        }
+
+        public static void UnloadAsset(Object asset) { }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            cache.Clear();
+            return new AsyncOperation();
+        }
+
+        static string Find(string path, Type type)
+        {
+            var full = Path.Combine(Root, path);
+            var dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            var name = Path.GetFileName(full);
+            var files = Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == name && !f.EndsWith(".meta")).ToList();
+            return files.FirstOrDefault(f => Fits(f, type)) ?? (type == typeof(Object) ? files.FirstOrDefault() : null);
+        }
+
+        static bool Fits(string file, Type type)
+        {
+            var ext = Path.GetExtension(file).ToLowerInvariant();
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return ext == ".prefab";
+            if (type == typeof(Material)) return ext == ".mat";
+            if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Sprite)) return images.Contains(ext);
+            if (type == typeof(AudioClip)) return sounds.Contains(ext);
+            if (type == typeof(TextAsset)) return ext != ".prefab" && ext != ".mat" && !images.Contains(ext) && !sounds.Contains(ext);
+            return true;
+        }
+
+        static Object LoadFile(string file, Type type)
+        {
+            var ext = Path.GetExtension(file).ToLowerInvariant();
+            if (type == typeof(Object))
+                type = ext == ".prefab" ? typeof(GameObject) : ext == ".mat" ? typeof(Material) : images.Contains(ext) ? typeof(Texture2D) : sounds.Contains(ext) ? typeof(AudioClip) : typeof(TextAsset);
+            if (!Fits(file, type)) return null;
+            var key = file + "|" + (typeof(Component).IsAssignableFrom(type) ? "GameObject" : type.Name);
+            Object asset;
+            if (!cache.TryGetValue(key, out asset) || asset == null)
+            {
+                asset = Create(file, type);
+                asset.name = Path.GetFileNameWithoutExtension(file);
+                cache[key] = asset;
+            }
+            var go = asset as GameObject;
+            return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : asset;
+        }
+
+        static Object Create(string file, Type type)
+        {
+            var name = Path.GetFileNameWithoutExtension(file);
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return BuildPrefab(file, name);
+            if (type == typeof(TextAsset)) return new TextAsset(File.ReadAllBytes(file));
+            if (type == typeof(Material)) return new Material(Shader.Find("Standard"));
+            if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2);
+            // An audio placeholder holds its length in seconds as text.
+            float seconds;
+            float.TryParse(File.ReadAllText(file).Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds);
+            return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+        }
+
+        /// <summary>A prefab file lists one script type a line ('#' starts a comment); the object is an asset until instantiated.</summary>
+        static GameObject BuildPrefab(string file, string name)
+        {
+            var go = new GameObject(name, true);
+            foreach (var raw in File.ReadAllLines(file))
+            {
+                var line = raw.Split('#')[0].Trim();
+                if (line.Length == 0) continue;
+                var type = FindType(line);
+                if (type == null) throw new InvalidOperationException("Prefab " + file + " names an unknown script " + line);
+                if (go.GetComponent(type) == null) go.AddComponent(type);
+            }
+            return go;
+        }
+
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        internal static Type FindType(string name)
+        {
+            Type t;
+            if (types.TryGetValue(name, out t)) return t;
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try { all = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }
+                t = all.FirstOrDefault(x => x.FullName == name) ?? all.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+                if (t != null) break;
+            }
+            types[name] = t;
+            return t;
+        }
+    }
+}
