@@ -40,7 +40,7 @@ public class CarManager : MonoBehaviour {
 	{
 		var dataLoader = new DataFilesLoader<List<ShopCarData>> ("ShopCarsV3", true);
 		var phpRequest = new PhpRequest<List<ShopCarData>> (new PhpClient(), "GetCarShop");
-		phpRequest.serializer = EnumJsonSerializer.Newton;
+		phpRequest.serializer = EnumJsonSerializer.NEWTONSOFT;
 		Debug.Log ("Execute");
 		// The handlers are attached after Execute. They only fire if the request completes later,
 		// not during this call.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MiniJSON;
 
 public class CarViewPanel : MonoBehaviour {
     public FriendsDialog dialog;

@@ -1,5 +1,4 @@
 using __FentaLix__;
-using Assets.Scripts.Data;
 using Lean.Localization;
 using System;
 using TimeAgo;

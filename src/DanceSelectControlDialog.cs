@@ -1,6 +1,5 @@
 using __FentaLix__;
 using Assets.Scripts.Common;
-using Assets.Scripts.Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

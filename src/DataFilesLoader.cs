@@ -2,8 +2,6 @@
 /// Class for load and save data by json.
 /// </summary>
 using Assets.Scripts.Common;
-using Assets.Scripts.GarageItems;
-using Assets.Scripts.Utils;
 using System;
 using System.IO;
 using UnityEngine;
@@ -18,7 +16,7 @@ public class DataFilesLoader<T>
 
     private EnumJsonSerializer serializer;
 
-    public DataFilesLoader(string fileName, bool useEncription = true)
+    public DataFilesLoader(string fileName, bool createNewIfNotExist = true)
     {
         _fileName = fileName;
         LoadExisting();

@@ -1,5 +1,4 @@
 using __FentaLix__;
-using Assets.Scripts.Cars;
 using Lean.Localization;
 using System;
 using System.Linq;

@@ -21,7 +21,7 @@ public class GameManager : MonoBehaviour
     #endregion
 
     #region variables
-    public static UIState uiState;
+    public static UIManager.UIState uiState;
  
     public BaseGameType currentGameType;
     public LocationData selectedLocationData;
@@ -62,6 +62,7 @@ public class GameManager : MonoBehaviour
         }
         else Destroy(gameObject);
         carInGarageCanMove = false;
+        CalculateExpirienceForLevels();
 
     }
 

@@ -1,7 +1,5 @@
-using data;
 using Facebook.Unity;
 using Lean.Localization;
-using Logic;
 using Newtonsoft.Json;
 using System;
 using System.Collections;

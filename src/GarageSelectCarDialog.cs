@@ -1,8 +1,6 @@
 using System.Linq;
 using Facebook.Unity;
-using Logic;
 using UI;
-using UI.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets;
 using Lean.Localization;
-using UnityEngine.UI.Extensions;
 using DG.Tweening;
 
 /// <summary>

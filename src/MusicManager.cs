@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public class MusicManager : MonoBehaviour
 {
@@ -476,6 +475,7 @@ public class MusicManager : MonoBehaviour
     [ContextMenu("GetAllGamepatches")]
     public void GetAllTracks()
     {
+        gameMusicPatches = Resources.LoadAll<AudioClip>("Music").Select(clip => clip.name).ToList();
     }
 
 

@@ -46,7 +46,7 @@ public class PromocodesDialog : BasePopUpDialog
 
             PhpRequest<PromoCode> req = new PhpRequest<PromoCode>(new PhpClient(), "CheckPromo", string.Empty);
             req.AddBytesData(InputField.text);
-            req.serializer = EnumJsonSerializer.Newton;
+            req.serializer = EnumJsonSerializer.NEWTONSOFT;
             req.Execute();
 
             req.WhenSuccess += (PromoCode data) =>

@@ -90,7 +90,7 @@ public class SelectEventDialog : BasePopUpDialog
         };
         request.WhenError += () => {
             _dialogManager.Close<FindingUserDialog>();
-            _dialogManager.Open<MessageDialog>("Users could not be found");
+            _dialogManager.Open<MessageDialog>(false, null, "Users could not be found");
         };
     }
 
@@ -185,12 +185,12 @@ public class SelectEventDialog : BasePopUpDialog
 		if (als.Gold >= data.goldCost)
 		{
 			_dialogManager
-				.Open<AreYouSureDialog>(
+				.Open<AreYouSureDialog>(false, null,
 					LeanLocalization.GetTranslationText("are_you_sure_unlock_location"), action2);
 		}
 		else
 		{
-			_dialogManager.Open<NotEnoughDialog>("GOLD_CURRENCY_ITEM_ID");
+			_dialogManager.Open<NotEnoughDialog>(false, null, "GOLD_CURRENCY_ITEM_ID");
 		}
 	}
 

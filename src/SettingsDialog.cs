@@ -1,5 +1,4 @@
 using UnityEngine;
-using GooglePlayGames;
 using UnityEngine.SocialPlatforms;
 using Facebook.Unity;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Facebook.Unity;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 using Object = System.Object;
 
 public class WWWTextureLoader : MonoBehaviour

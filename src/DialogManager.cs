@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Creates dialogs from their type under a canvas that survives scene loads, and keeps them in the
+/// order they were opened.
+/// </summary>
+public class DialogManager : IDialogManager, IManager
+{
+    private readonly Transform _root;
+    private readonly List<BaseDialog> _opened = new List<BaseDialog>();
+
+    public DialogManager(Transform root)
+    {
+        _root = root;
+    }
+
+    public T Open<T>(bool flag = false, Action onClose = null, params object[] param) where T : BaseDialog
+    {
+        var dialogObject = new GameObject(typeof(T).Name);
+        dialogObject.transform.SetParent(_root, false);
+        var dialog = dialogObject.AddComponent<T>();
+        _opened.Add(dialog);
+        // The dialog reports its own Close through OnClose, so the list stays in step.
+        dialog.Open(() =>
+        {
+            dialog.IsOpened = false;
+            _opened.Remove(dialog);
+            if (onClose != null)
+            {
+                onClose();
+            }
+        }, param);
+        return dialog;
+    }
+
+    public void Close<T>() where T : BaseDialog
+    {
+        var dialog = GetOpenedDialog<T>();
+        if (dialog != null)
+        {
+            dialog.Close();
+        }
+    }
+
+    public bool DialogIsOpened<T>() where T : BaseDialog
+    {
+        return GetOpenedDialog<T>() != null;
+    }
+
+    public T GetOpenedDialog<T>() where T : BaseDialog
+    {
+        _opened.RemoveAll(d => d == null);
+        return _opened.OfType<T>().LastOrDefault(d => d.IsOpened);
+    }
+
+    public void CloseAllDialogs()
+    {
+        foreach (var dialog in _opened.Where(d => d != null && !d.isForseEnabled).ToList())
+        {
+            dialog.Close();
+        }
+    }
+
+    public void Escape()
+    {
+        _opened.RemoveAll(d => d == null);
+        var top = _opened.LastOrDefault(d => d.IsOpened && !d.isForseEnabled);
+        if (top != null)
+        {
+            top.BackButtonActions();
+        }
+    }
+
+    public void ShowScreenMessage<T>(Action onClose, params object[] param) where T : BaseScreenMessage
+    {
+        var messageObject = new GameObject(typeof(T).Name);
+        messageObject.transform.SetParent(_root, false);
+        messageObject.AddComponent<T>().OnOpen(onClose, param);
+    }
+}

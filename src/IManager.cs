@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker of the classes that ManagerLocator serves.
+/// </summary>
+public interface IManager
+{
+}
