@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Creates dialogs from their type under a canvas that survives scene loads, and keeps them in the
@@ -19,9 +20,19 @@ public class DialogManager : IDialogManager, IManager
 
     public T Open<T>(bool flag = false, Action onClose = null, params object[] param) where T : BaseDialog
     {
-        var dialogObject = new GameObject(typeof(T).Name);
-        dialogObject.transform.SetParent(_root, false);
-        var dialog = dialogObject.AddComponent<T>();
+        // A dialog with a prefab at Resources "Dialogs/<type>" is made from it, any other from its type.
+        var prefab = Resources.Load<T>("Dialogs/" + typeof(T).Name);
+        T dialog;
+        if (prefab != null)
+        {
+            dialog = Object.Instantiate(prefab, _root);
+        }
+        else
+        {
+            var dialogObject = new GameObject(typeof(T).Name);
+            dialogObject.transform.SetParent(_root, false);
+            dialog = dialogObject.AddComponent<T>();
+        }
         _opened.Add(dialog);
         // The dialog reports its own Close through OnClose, so the list stays in step.
         dialog.Open(() =>

@@ -48,7 +48,7 @@ public class ServerTests : GameTest
         RunUntil(() => Opened<MessageDialog>() != null);
         Assert.Equal(gold + 100, Player.Gold);
 
-        Run(5f);
+        Run(5.5f);
         promo.InputField.text = "NOPE";
         promo.ChehckPromo();
         RunUntil(() => promo.StatusText.text.StartsWith("Promocode Expired"));

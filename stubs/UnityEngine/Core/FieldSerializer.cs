@@ -44,18 +44,22 @@ namespace UnityEngine
                     if (IsPlainClass(value.GetType()) && nesting < MaxDepth) FillObject(value, owner, depth, nesting + 1);
                     continue;
                 }
-                value = Blank(f.FieldType, f.Name, owner, depth, nesting);
+                value = Blank(f.FieldType, f.Name, owner, target, depth, nesting);
                 if (value != null) f.SetValue(target, value);
             }
         }
 
-        static object Blank(Type t, string name, GameObject owner, int depth, int nesting)
+        static object Blank(Type t, string name, GameObject owner, object target, int depth, int nesting)
         {
             if (t == typeof(string)) return "";
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
+                // A script reference in a prefab usually points at the script it sits under (a row's
+                // dialog), so one found on the object or above it is used.
+                var above = t.Namespace != null && t.Namespace.StartsWith("UnityEngine") ? null : FindAbove(owner, t, target);
+                if (above != null) return above;
                 if (depth >= MaxDepth || t.IsAbstract) return null;
                 var child = new GameObject(name, owner.isAsset);
                 child.transform.SetParent(owner.transform, false);
@@ -78,6 +82,15 @@ namespace UnityEngine
         static bool IsPlainClass(Type t)
         {
             return !t.IsArray && !typeof(Object).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t) && IsSerializableType(t);
+        }
+
+        static Component FindAbove(GameObject owner, Type t, object target)
+        {
+            if (t == typeof(GameObject)) return null;
+            for (var tr = owner.transform; tr != null; tr = tr.parent)
+                foreach (var c in tr.gameObject.components)
+                    if (c != target && t.IsInstanceOfType(c)) return c;
+            return null;
         }
 
         /// <summary>Copies the serialized fields of a component into its clone; references inside the cloned hierarchy follow the clone.</summary>

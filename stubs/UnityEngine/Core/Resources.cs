@@ -113,7 +113,14 @@ namespace UnityEngine
             return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
         }
 
-        /// <summary>A prefab file lists one script type a line ('#' starts a comment); the object is an asset until instantiated.</summary>
+        /// <summary>
+        /// A prefab file holds one entry a line ('#' starts a comment); the object is an asset until
+        /// instantiated. Entries:
+        ///   Script                                 the root carries that script
+        ///   Script.field = value                   a serialized value (number, bool, enum name or text)
+        ///   Script.field += Child [member=value]... a new child object carrying Child, with those
+        ///                                          values, appended to a list or array field
+        /// </summary>
         static GameObject BuildPrefab(string file, string name)
         {
             var go = new GameObject(name, true);
@@ -121,11 +128,58 @@ namespace UnityEngine
             {
                 var line = raw.Split('#')[0].Trim();
                 if (line.Length == 0) continue;
-                var type = FindType(line);
-                if (type == null) throw new InvalidOperationException("Prefab " + file + " names an unknown script " + line);
-                if (go.GetComponent(type) == null) go.AddComponent(type);
+                int eq = line.IndexOf('=');
+                if (eq < 0)
+                {
+                    var type = FindType(line);
+                    if (type == null) throw new InvalidOperationException("Prefab " + file + " names an unknown script " + line);
+                    if (go.GetComponent(type) == null) go.AddComponent(type);
+                    continue;
+                }
+                bool append = line[eq - 1] == '+';
+                var target = line.Substring(0, append ? eq - 1 : eq).Trim();
+                var dot = target.LastIndexOf('.');
+                var script = go.GetComponent(FindType(target.Substring(0, dot)));
+                var field = Field(script.GetType(), target.Substring(dot + 1));
+                var value = line.Substring(eq + 1).Trim();
+                if (!append) { field.SetValue(script, Parse(value, field.FieldType)); continue; }
+                var words = value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                var child = new GameObject(field.Name, true);
+                child.transform.SetParent(go.transform, false);
+                var item = child.AddComponent(FindType(words[0]));
+                foreach (var pair in words.Skip(1).Select(w => w.Split('=')))
+                {
+                    var member = Field(item.GetType(), pair[0]);
+                    member.SetValue(item, Parse(pair[1], member.FieldType));
+                }
+                var list = (System.Collections.IList)field.GetValue(script);
+                if (field.FieldType.IsArray)
+                {
+                    var grown = Array.CreateInstance(field.FieldType.GetElementType(), list.Count + 1);
+                    list.CopyTo(grown, 0);
+                    grown.SetValue(item, list.Count);
+                    field.SetValue(script, grown);
+                }
+                else list.Add(item);
             }
             return go;
+        }
+
+        static System.Reflection.FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            throw new InvalidOperationException(type.Name + " has no field " + name);
+        }
+
+        static object Parse(string value, Type type)
+        {
+            if (type.IsEnum) return Enum.Parse(type, value);
+            if (type == typeof(string)) return value;
+            return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
