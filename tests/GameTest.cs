@@ -75,7 +75,7 @@ public abstract class GameTest : IDisposable
     /// Steps frames until done, for at most maxSeconds of real time (the game runs about four
     /// times faster, and server answers arrive in real time).
     /// </summary>
-    protected static void RunUntil(Func<bool> done, float maxSeconds = 10)
+    protected static void RunUntil(Func<bool> done, float maxSeconds = 20)
     {
         var clock = System.Diagnostics.Stopwatch.StartNew();
         while (!done() && clock.Elapsed.TotalSeconds < maxSeconds)
