@@ -34,9 +34,22 @@ public static class GameScenes
 
     private static void Garage(GarageStarterState state)
     {
-        MainCamera(typeof(bl_CameraOrbit), typeof(MainCameraController), typeof(GarageCameraAnimations));
+        MainCamera(typeof(bl_CameraOrbit), typeof(MainCameraController), typeof(GarageCameraAnimations), typeof(AmplifyColorEffect), typeof(PostEffectsActivator));
         new GameObject("Light", typeof(Light), typeof(DirectionLightUpdater));
+        new GameObject("Reflection Probe", typeof(RealtimeReflectionsActivator));
         new GameObject("GarageStarter", typeof(GarageStarter)).GetComponent<GarageStarter>().state = state;
+        // The garage camera that full-screen dialogs switch off, the music panel and the Android
+        // music picker the Java side calls back by name.
+        Camera.main.GetComponent<MainCameraController>().camera = Camera.main;
+        var miniPlayer = new GameObject("MiniPlayer", typeof(MiniPlayer)).GetComponent<MiniPlayer>();
+        miniPlayer.isGarage = true;
+        miniPlayer.colors = new System.Collections.Generic.List<Color> { Color.red, Color.yellow, Color.cyan };
+        miniPlayer.durationColorChange = 3f;
+        new GameObject("NativeMusicPicker", typeof(NativeMusicPicker)).GetComponent<NativeMusicPicker>().returnType = NativeMusicPicker.ReturnType.Path;
+        if (state == GarageStarterState.GARAGE)
+        {
+            new GameObject("GarageView", typeof(GarageView));
+        }
     }
 
     private static void Match(string scene)
@@ -51,8 +64,30 @@ public static class GameScenes
             var location = new GameObject("Location 1").AddComponent<LocationParams>();
             location.ID = "1";
             scripts.locations = new[] { location };
-            new GameObject("TrafficPool", typeof(TrafficPool));
-            new GameObject("Sector", typeof(CitySector));
+            // A district with one traffic route, five pooled traffic cars (each rests 25 s after a
+            // spawn) and a brake zone on the route.
+            var way = new GameObject("Way", typeof(SAICWaypointsContainer)).GetComponent<SAICWaypointsContainer>();
+            for (int i = 0; i < 4; i++)
+            {
+                var point = new GameObject("Waypoint " + i).transform;
+                point.SetParent(way.transform);
+                point.position = new Vector3(30 * (i % 2), 0, 30 * (i / 2));
+                way.waypoints.Add(point);
+            }
+            var pool = new GameObject("TrafficPool", typeof(TrafficPool)).GetComponent<TrafficPool>();
+            pool.spawnedCarWaitTime = 25;
+            for (int i = 0; i < 5; i++)
+            {
+                var bot = new GameObject("Traffic car " + i, typeof(SAICSmartAICar));
+                bot.GetComponent<SAICSmartAICar>().lastSpawnTime = -pool.spawnedCarWaitTime;
+                bot.SetActive(false);
+                pool.BotsList.Add(bot.GetComponent<SAICSmartAICar>());
+            }
+            var sector = new GameObject("Sector", typeof(CitySector)).GetComponent<CitySector>();
+            sector.sectorName = "Downtown";
+            sector.ways.Add(way);
+            var brakeZone = new GameObject("Brake zone", typeof(SAICBrakeZone), typeof(BoxCollider));
+            new GameObject("Brake zones", typeof(SAICBrakeZonesContainer)).GetComponent<SAICBrakeZonesContainer>().brakeZones.Add(brakeZone.transform);
         }
         controller.SetActive(true);
     }

@@ -26,8 +26,8 @@ public class AudioManager : MonoBehaviour
 
     public static bool isPlayingBackgroundMusic;
     /// <summary>
-    /// This list is static and is only added to here. A clip blocked by name plays at most once
-    /// while the app runs, across scene loads.
+    /// This list is static: a clip blocked by name is added here when it starts and removed by its
+    /// AudioObject when that is destroyed, so it does not play twice at once.
     /// </summary>
     public static List<string> playedSound = new List<string>();
     public  void Awake ()

@@ -494,9 +494,9 @@ public class CarManager : MonoBehaviour {
 			BuyCarAndChangeId(currentCarData);
 			
 			_dialogManager.CloseAllDialogs ();
+			ManagerLocator.Get<INavigationManager>().To("Garage").WithParam("SelectLastCar", true).Go();
 			_dialogManager.Open<GarageSelectCarDialog> ();
 			_dialogManager.Open<MessageDialog> (false, null, LeanLocalization.GetTranslationText ("Purchase Completed"));
-			ManagerLocator.Get<INavigationManager>().To("Garage").WithParam("SelectLastCar", true).Go();
 			SyncManager.ins.Autosync();
 		}
 		else
@@ -553,9 +553,9 @@ public class CarManager : MonoBehaviour {
 			BuyCarAndChangeId(currentCarData);
 			
 			_dialogManager.CloseAllDialogs ();
+			ManagerLocator.Get<INavigationManager>().To("Garage").WithParam("SelectLastCar", true).Go();
 			_dialogManager.Open<GarageSelectCarDialog> ();
 			_dialogManager.Open<MessageDialog> (false, null, LeanLocalization.GetTranslationText ("Purchase Completed"));
-			ManagerLocator.Get<INavigationManager>().To("Garage").WithParam("SelectLastCar", true).Go();
 			SyncManager.ins.Autosync();
 		}
 		else

@@ -26,6 +26,6 @@ public class DotweenAnimationRotation : MonoBehaviour
 
         transform.eulerAngles = startRotation;
 
-        transform.DOLocalRotate(angles, delay, rotateMode).SetLoops(loops, looptype).SetSpeedBased(speedBased).OnComplete(StartAnimation);
+        transform.DOLocalRotate(angles, duration, rotateMode).SetLoops(loops, looptype).SetSpeedBased(speedBased).SetDelay(delay).OnComplete(StartAnimation);
     }
 }

@@ -151,4 +151,5 @@ public enum TrafficCarType
 public enum Languages
 {
     English,
+    Russian,
 }

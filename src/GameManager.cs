@@ -358,6 +358,7 @@ public class GameManager : MonoBehaviour
     public void ChangeRealtimeReflections(int value)
     {
         _settingAssistant.QualityRealtimeReflections = value;
+        GraphicSettingsChanged();
     }
 
     /// <summary>

@@ -95,9 +95,7 @@ public class GameSceneController : MonoBehaviour
         spawned.dancingEnvironment.gameObject.SetActive(true);
         
         ManagerLocator.Get<IDialogManager>().CloseAllDialogs();
-        // CLASSIC dances open no dance dialog. Only SHOW gets GameplayDanceDialog.
-        if(selectedEvent.danceControll != DanceControl.CLASSIC)
-            ManagerLocator.Get<IDialogManager>().Open<GameplayDanceDialog>(false);
+        ManagerLocator.Get<IDialogManager>().Open<GameplayDanceDialog>(false);
     }
     
     public void SetupRepeatorDance()

@@ -55,10 +55,11 @@ public class GameplayControlDialog : BaseDialog
     }
 
     /// <summary>
-    /// The HUD's inputs are added to the keyboard's, which the car's standard input writes each
-    /// frame before this Update; with that input off the HUD drives alone.
+    /// The HUD's inputs are added to the keyboard's, which the car's standard input writes in its
+    /// FixedUpdate before this one; with that input off the HUD drives alone. Written here, before
+    /// any Update, so the car's lights see the brake and reverse of this frame.
     /// </summary>
-    private void Update()
+    private void FixedUpdate()
     {
         var car = CarManager.ins != null ? CarManager.ins.PlayerCarController : null;
         if (car == null)

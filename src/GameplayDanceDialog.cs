@@ -366,7 +366,7 @@ public class GameplayDanceDialog : BaseDialog
         chainHitsCount++;
         // Every chainLenghtForMultipler straight hits raise the multiplier by one, and the chain
         // counter resets.
-        if (chainHitsCount >= chainLenghtForMultipler && multiplerLevel <= maxMultiplerLevel )
+        if (chainHitsCount >= chainLenghtForMultipler && multiplerLevel < maxMultiplerLevel )
         {
             multiplerLevel++;
             tempScoreMultiplerText.text = $"{multiplerLevel}X";

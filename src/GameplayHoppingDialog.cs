@@ -415,7 +415,7 @@ public class GameplayHoppingDialog : BaseDialog
 
     /// <summary>
     /// Counts wins over all recorded rounds; a round the player did not win counts for the
-    /// opponent, so ties go to the opponent.
+    /// opponent; a tie counts as a player win.
     /// </summary>
     public void PlayerWinCheck()
     {

@@ -25,6 +25,10 @@ public class GarageStarter : MonoBehaviour
             {
                 ManagerLocator.Get<IDialogManager>().Close<LoadingView>();
                 _dialogManager.Open<MainMenuDialog>();
+                if (!AssistantLocator.Get<ISettingsAssistant>().isAcceptedTerms)
+                {
+                    _dialogManager.Open<SequrityTermsDialog>();
+                }
             }
         }else if (state == GarageStarterState.AUTODEALER)
         {

@@ -22,6 +22,7 @@ public class HoppingBetDialog : BasePopUpDialog
     public void Awake()
     {
     	_settingAssistant = AssistantLocator.Get<ISettingsAssistant>();
+    	_dialogManager = ManagerLocator.Get<IDialogManager>();
         // Clears any online rival so the next contest has no online opponent data.
         GameEventsManager.ins.onlineOpponentData = null;
     }
@@ -83,7 +84,7 @@ public class HoppingBetDialog : BasePopUpDialog
 				.WithParam(NavigationParameters.GAME_TYPE, GameTypes.HOPPING).WithParam(NavigationParameters.IS_ONLINE, false).Go();
 			Close();
 		}else{
-			_dialogManager.Open<NotEnoughDialog>();
+			_dialogManager.Open<NotEnoughDialog>(false, null, "MONEY_CURRENCY_ITEM_ID");
 		}
     }
 

@@ -35,7 +35,7 @@ public class LevelUpDialog : BasePopUpDialog
 
 		// The flag makes the level-25 car a one-time gift.
 		if ( !AssistantLocator.Get<ISettingsAssistant> ().HasGift25LvlCar 
-			&& currLevelNumber >=25 )
+			&& (currLevelNumber + 1) >=25 )
 		{
 			CarManager.ins.GiveCarById ("CherryPie", null);
 			AssistantLocator.Get<ISettingsAssistant> ().HasGift25LvlCar = true;

@@ -36,6 +36,7 @@ public class MainMenuDialog : BaseDialog
     {
         ManagerLocator.Get<IDialogManager>().Open<GarageSelectCarDialog>();
         ManagerLocator.Get<IDialogManager>().Close<MainMenuDialog>();
+        ManagerLocator.Get<IDialogManager>().Open<TopPanelDialog>();
     }
 
     public void LoginToFB()

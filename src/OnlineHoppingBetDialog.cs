@@ -20,6 +20,7 @@ public class OnlineHoppingBetDialog : BasePopUpDialog
     public void Awake()
     {
     	_settingAssistant = AssistantLocator.Get<ISettingsAssistant>();
+    	_dialogManager = ManagerLocator.Get<IDialogManager>();
     }
 
     protected override void OnOpen(params object[] param)
@@ -45,7 +46,7 @@ public class OnlineHoppingBetDialog : BasePopUpDialog
 
     public void SetOnlineOponent()
 	{
-		// The opponent panel stays blank, and no rival data is shown here.
+		// The opponent panel is marked as the hopping opponent, so it shows the online rival found.
 		opponentProfileView.UpdateSocialInfo(null, string.Empty);
 	}
 
@@ -70,7 +71,7 @@ public class OnlineHoppingBetDialog : BasePopUpDialog
 				.WithParam(NavigationParameters.GAME_TYPE, GameTypes.HOPPING).WithParam(NavigationParameters.IS_ONLINE, true).Go();
 			Close();
 		}else{
-			_dialogManager.Open<NotEnoughDialog>();
+			_dialogManager.Open<NotEnoughDialog>(false, null, "MONEY_CURRENCY_ITEM_ID");
 		}
     }
 

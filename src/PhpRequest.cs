@@ -80,6 +80,9 @@ public class PhpRequest<T>
 
     private IEnumerator WaitForAnswer(Task<HttpResponseMessage> send)
     {
+        // Execute starts this at once: even an answer that is already there waits a frame, so the
+        // handlers attached after Execute are in place.
+        yield return null;
         while (!send.IsCompleted)
         {
             yield return null;

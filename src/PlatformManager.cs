@@ -36,7 +36,7 @@ public class PlatformManager : MonoBehaviour {
     public void Start() {
 
         LoadExistData();
-        CheckGameVersionAndLoadData();
+        GetCurrentGameVersionCode(CheckGameVersionAndLoadData);
 
     }
 

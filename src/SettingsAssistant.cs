@@ -238,7 +238,8 @@ public class SettingsAssistant : ISettingsAssistant
 
     public LastHoppingData LastHopping
     {
-        get { return _settings.Get<LastHoppingData>("LastHopping", null); }
+        // A player who never hopped has an empty record, which an online match replays as is.
+        get { return _settings.Get("LastHopping", new LastHoppingData()); }
         set { _settings.Set("LastHopping", value); }
     }
 

@@ -59,8 +59,8 @@ public class SocialManager : MonoBehaviour
            {
                if (FB.IsLoggedIn && FB.IsInitialized)
                {
-                   succes?.Invoke();
                    AssistantLocator.Get<ISettingsAssistant>().FBPlayerData = playerModel;
+                   succes?.Invoke();
 
                    PhpRequest<Dictionary<string, string>> phprequest = new PhpRequest<Dictionary<string, string>>(new PhpClient(), "FbLogin", string.Empty);
                    phprequest.WithTokenAndNickname();

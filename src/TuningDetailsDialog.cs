@@ -119,10 +119,10 @@ public class TuningDetailsDialog : BasePanelDialog
         {
             case TuningDetailStates.CONTINENTAL_KITS:
                 tun.specialTuning--;
-                // Going below -1 wraps to Length, one past the last part, not to the last index.
+                // Going below -1 wraps to the last part.
                 if (tun.specialTuning < -1)
                 {
-                    tun.specialTuning = carSettings.specialTuning.Length;
+                    tun.specialTuning = carSettings.specialTuning.Length - 1;
                 }
 
                 break;
@@ -131,7 +131,7 @@ public class TuningDetailsDialog : BasePanelDialog
                 tun.CoolerAir--;
                 if (tun.CoolerAir < -1)
                 {
-                    tun.CoolerAir = carSettings.coolers.Length;
+                    tun.CoolerAir = carSettings.coolers.Length - 1;
                 }
 
                 break;
@@ -140,7 +140,7 @@ public class TuningDetailsDialog : BasePanelDialog
                 tun.Visor--;
                 if (tun.Visor < -1)
                 {
-                    tun.Visor = carSettings.visors.Length;
+                    tun.Visor = carSettings.visors.Length - 1;
                 }
 
                 break;

@@ -33,6 +33,12 @@ namespace UnityEngine.Advertisements
             isInitialized = true;
         }
 
+        /// <summary>A fresh start of the player: an ad cut off by it is no longer playing.</summary>
+        internal static void Reset()
+        {
+            isShowing = false;
+        }
+
         /// <summary>Every placement has an ad ready, except while an ad is playing.</summary>
         public static bool IsReady()
         {

@@ -222,6 +222,9 @@ namespace GameServerStandIn
                         if (playerRates != null)
                             foreach (var car in playerRates.Properties())
                                 cars.Add(new JObject { { "GarageID", car.Name }, { "rates", car.Value.DeepClone() } });
+                        // The player's garage (from the cloud save) is listed too, so a car can get its first rate.
+                        foreach (var car in SavedCars(player).Where(c => (string)c["GarageID"] != null && !cars.Any(r => (string)r["GarageID"] == (string)c["GarageID"])))
+                            cars.Add(new JObject { { "GarageID", car["GarageID"] }, { "rates", new JArray() } });
                         return Reply.Json(new JObject { { "playerID", player }, { "Cars", cars } });
                     }
                 case "Rates/PostRate":
@@ -384,26 +387,31 @@ namespace GameServerStandIn
         /// <summary>The car of the user's cloud save ("GarageCars" entry with this GarageID), else just its ids.</summary>
         JToken CarDataOf(string user, string carId, string garageId)
         {
+            var car = garageId == null ? null : SavedCars(user).FirstOrDefault(c => (string)c["GarageID"] == garageId);
+            return car ?? new JObject { { "carID", carId }, { "GarageID", garageId } };
+        }
+
+        /// <summary>The "GarageCars" entries of the user's cloud save; none without a readable save.</summary>
+        List<JObject> SavedCars(string user)
+        {
+            var found = new List<JObject>();
             string path = SavePath(user);
-            if (garageId != null && File.Exists(path))
+            if (!File.Exists(path)) return found;
+            try
             {
-                try
+                var save = Parse(File.ReadAllText(path)) as JContainer;
+                var garages = save == null ? new List<JProperty>() : save.Descendants().OfType<JProperty>().Where(p => p.Name == "GarageCars").ToList();
+                foreach (var property in garages)
                 {
-                    var save = Parse(File.ReadAllText(path)) as JContainer;
-                    var garages = save == null ? new List<JProperty>() : save.Descendants().OfType<JProperty>().Where(p => p.Name == "GarageCars").ToList();
-                    foreach (var property in garages)
-                    {
-                        // The save may hold the garage as an array or as the JSON text of one.
-                        var cars = property.Value.Type == JTokenType.String ? Parse((string)property.Value) : property.Value;
-                        var car = cars.Children<JObject>().FirstOrDefault(c => (string)c["GarageID"] == garageId);
-                        if (car != null) return car;
-                    }
-                }
-                catch (JsonException)
-                {
+                    // The save may hold the garage as an array or as the JSON text of one.
+                    var cars = property.Value.Type == JTokenType.String ? Parse((string)property.Value) : property.Value;
+                    found.AddRange(cars.Children<JObject>());
                 }
             }
-            return new JObject { { "carID", carId }, { "GarageID", garageId } };
+            catch (JsonException)
+            {
+            }
+            return found;
         }
 
         string SavePath(string user)

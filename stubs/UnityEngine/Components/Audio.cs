@@ -141,11 +141,15 @@ namespace UnityEngine
             Array.Clear(samples, 0, samples.Length);
         }
 
-        /// <summary>Fills the array with the output samples: silence here, so zeros.</summary>
+        /// <summary>
+        /// Fills the array with the output level: a clip holds no samples here, so a playing clip
+        /// sounds a beat, two a second, each loud at its start and fading; silence otherwise.
+        /// </summary>
         public void GetOutputData(float[] samples, int channel)
         {
             if (samples == null) throw new ArgumentNullException("samples");
-            Array.Clear(samples, 0, samples.Length);
+            float beat = playing && !paused && !m_Mute ? m_Volume * Mathf.Exp(-10f * (m_Time * 2f % 1f)) : 0f;
+            for (int i = 0; i < samples.Length; i++) samples[i] = beat;
         }
 
         bool CanPlay(bool needClip = true)

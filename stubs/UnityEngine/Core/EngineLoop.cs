@@ -66,6 +66,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             Resources.UnloadUnusedAssets();
             SceneManagement.SceneManager.Reset();
+            Advertisements.Advertisement.Reset();
         }
 
         static IEnumerable<MonoBehaviour> LiveBehaviours()

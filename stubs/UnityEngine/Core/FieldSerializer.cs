@@ -33,6 +33,12 @@ namespace UnityEngine
             FillObject(c, c.gameObject, depth, 0);
         }
 
+        /// <summary>A new [Serializable] class item as a blank prefab holds it; its references get blank children of the owner.</summary>
+        internal static object BlankItem(Type t, GameObject owner)
+        {
+            return Blank(t, t.Name, owner, null, 0, 0);
+        }
+
         static void FillObject(object target, GameObject owner, int depth, int nesting)
         {
             foreach (var f in Object.AllFields(target.GetType()))

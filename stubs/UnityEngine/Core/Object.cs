@@ -86,13 +86,14 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var clone = GameObject.CloneHierarchy(source, map);
             clone.name = source.name + "(Clone)";
-            if (parent != null) clone.transform.SetParent(parent, false);
-            if (place) { clone.transform.position = position; clone.transform.rotation = rotation; }
+            // The fields are copied first: a live parent wakes the clone, and Awake sees them.
             foreach (var pair in map.ToList())
             {
                 var newComp = pair.Value as Component;
                 if (newComp != null) FieldSerializer.CopySerialized((Component)pair.Key, newComp, map);
             }
+            if (parent != null) clone.transform.SetParent(parent, false);
+            if (place) { clone.transform.position = position; clone.transform.rotation = rotation; }
             clone.MakeLive();
             return comp != null ? (Object)map[comp] : clone;
         }

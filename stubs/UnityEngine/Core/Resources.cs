@@ -118,8 +118,13 @@ namespace UnityEngine
         /// instantiated. Entries:
         ///   Script                                 the root carries that script
         ///   Script.field = value                   a serialized value (number, bool, enum name or text)
+        ///   Script.field.member = value            a value inside a serialized class
         ///   Script.field += Child [member=value]... a new child object carrying Child, with those
         ///                                          values, appended to a list or array field
+        ///                                          (a [Serializable] class Child is appended itself),
+        ///                                          or put under the object a reference field holds;
+        ///                                          a bare script name adds it to the child too
+        ///   += Child [member=value]...             a new child object carrying Child that no field refers to
         /// </summary>
         static GameObject BuildPrefab(string file, string name)
         {
@@ -138,20 +143,49 @@ namespace UnityEngine
                 }
                 bool append = line[eq - 1] == '+';
                 var target = line.Substring(0, append ? eq - 1 : eq).Trim();
-                var dot = target.LastIndexOf('.');
-                var script = go.GetComponent(FindType(target.Substring(0, dot)));
-                var field = Field(script.GetType(), target.Substring(dot + 1));
+                if (target.Length == 0)
+                {
+                    // A child that no field refers to, such as a button whose click the inspector wires.
+                    var looseWords = line.Substring(eq + 1).Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    var loose = new GameObject(looseWords[0], true);
+                    loose.transform.SetParent(go.transform, false);
+                    var looseItem = loose.AddComponent(FindType(looseWords[0]));
+                    foreach (var pair in looseWords.Skip(1).Select(w => w.Split('=')))
+                        Field(looseItem.GetType(), pair[0]).SetValue(looseItem, Parse(pair[1], Field(looseItem.GetType(), pair[0]).FieldType));
+                    continue;
+                }
+                // The script's name may hold dots (a namespace); what follows it is a field, or a
+                // path to a field inside a serialized class.
+                var dot = target.IndexOf('.');
+                while (FindType(target.Substring(0, dot)) == null || go.GetComponent(FindType(target.Substring(0, dot))) == null) dot = target.IndexOf('.', dot + 1);
+                object script = go.GetComponent(FindType(target.Substring(0, dot)));
+                var path = target.Substring(dot + 1).Split('.');
+                for (int i = 0; i < path.Length - 1; i++) script = Field(script.GetType(), path[i]).GetValue(script);
+                var field = Field(script.GetType(), path[path.Length - 1]);
                 var value = line.Substring(eq + 1).Trim();
                 if (!append) { field.SetValue(script, Parse(value, field.FieldType)); continue; }
                 var words = value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                var child = new GameObject(field.Name, true);
-                child.transform.SetParent(go.transform, false);
-                var item = child.AddComponent(FindType(words[0]));
+                // A [Serializable] class is held in the list itself, as Unity serializes it.
+                var itemType = FindType(words[0]);
+                // A reference field (not a list) takes the new child under the object it points at.
+                var held = field.GetValue(script);
+                var holder = held is GameObject ? ((GameObject)held).transform : held as Component;
+                object item;
+                if (typeof(Component).IsAssignableFrom(itemType))
+                {
+                    var child = new GameObject(field.Name, true);
+                    child.transform.SetParent(holder != null ? holder.transform : go.transform, false);
+                    item = child.AddComponent(itemType);
+                }
+                else item = FieldSerializer.BlankItem(itemType, go);
                 foreach (var pair in words.Skip(1).Select(w => w.Split('=')))
                 {
+                    // A bare script name adds that script to the child too.
+                    if (pair.Length == 1) { ((Component)item).gameObject.AddComponent(FindType(pair[0])); continue; }
                     var member = Field(item.GetType(), pair[0]);
                     member.SetValue(item, Parse(pair[1], member.FieldType));
                 }
+                if (holder != null) continue;
                 var list = (System.Collections.IList)field.GetValue(script);
                 if (field.FieldType.IsArray)
                 {
