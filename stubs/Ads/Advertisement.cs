@@ -40,24 +40,9 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>Every placement has an ad ready, except while an ad is playing.</summary>
-        public static bool IsReady()
-        {
-            return !isShowing;
-        }
-
         public static bool IsReady(string placementId)
         {
             return !isShowing;
-        }
-
-        public static void Show()
-        {
-            Show(null, null);
-        }
-
-        public static void Show(ShowOptions showOptions)
-        {
-            Show(null, showOptions);
         }
 
         public static void Show(string placementId)

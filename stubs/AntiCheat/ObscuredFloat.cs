@@ -24,10 +24,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator float(ObscuredFloat value) { return value.Value; }
 
-        public static ObscuredFloat operator ++(ObscuredFloat input) { return new ObscuredFloat(input.Value + 1f); }
-
-        public static ObscuredFloat operator --(ObscuredFloat input) { return new ObscuredFloat(input.Value - 1f); }
-
         public bool Equals(ObscuredFloat other) { return Value.Equals(other.Value); }
 
         public override bool Equals(object obj) { return obj is ObscuredFloat && Equals((ObscuredFloat)obj); }
@@ -35,8 +31,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override int GetHashCode() { return Value.GetHashCode(); }
 
         public override string ToString() { return Value.ToString(); }
-
-        public string ToString(string format) { return Value.ToString(format); }
 
         public string ToString(string format, IFormatProvider provider) { return Value.ToString(format, provider); }
     }

@@ -26,8 +26,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.Value + 1); }
 
-        public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.Value - 1); }
-
         public bool Equals(ObscuredInt other) { return Value == other.Value; }
 
         public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }

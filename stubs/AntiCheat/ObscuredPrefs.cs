@@ -51,8 +51,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
 
-        public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
-
         /// <summary>ObscuredPrefs share PlayerPrefs' store, so this clears every plain pref too.</summary>
         public static void DeleteAll() { PlayerPrefs.DeleteAll(); }
 

@@ -35,8 +35,6 @@ namespace UnityStandardAssets.CrossPlatformInput
             b.releasedFrame = Time.frameCount;
         }
 
-        public static bool ButtonExists(string name) { return buttons.ContainsKey(name); }
-
         public static bool GetButton(string name)
         {
             VirtualButton b;

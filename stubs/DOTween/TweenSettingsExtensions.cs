@@ -1,4 +1,4 @@
-// Stand-in for DG.Tweening (DOTween plugin): the chained settings (SetId, OnComplete, SetLoops, SetEase, SetDelay, SetSpeedBased) and Kill.
+// Stand-in for DG.Tweening (DOTween plugin): the chained settings (SetId, OnComplete, SetLoops, SetEase, SetDelay, SetSpeedBased).
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
@@ -48,14 +48,6 @@ namespace DG.Tweening
         {
             if (t != null && !t.started) t.isSpeedBased = isSpeedBased;
             return t;
-        }
-    }
-
-    public static class TweenExtensions
-    {
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (t != null) t.KillNow(complete);
         }
     }
 }

@@ -10,7 +10,6 @@ namespace EVP
         public class Engine
         {
             public float idleVolume = 0.4f;
-            public float maxVolume = 1.0f;
         }
 
         public Engine engine = new Engine();

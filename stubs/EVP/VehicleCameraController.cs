@@ -5,7 +5,7 @@ namespace EVP
 {
     public class VehicleCameraController : MonoBehaviour
     {
-        public enum Mode { AttachTo, SmoothFollow, MouseOrbit, LookAt, Free }
+        public enum Mode { AttachTo, SmoothFollow, LookAt }
 
         public Mode mode = Mode.SmoothFollow;
         public Transform target;

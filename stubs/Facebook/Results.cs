@@ -9,32 +9,25 @@ namespace Facebook.Unity
 {
     public interface IResult
     {
-        string Error { get; }
         IDictionary<string, object> ResultDictionary { get; }
         string RawResult { get; }
-        bool Cancelled { get; }
     }
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
     {
-        IList<object> ResultList { get; }
         Texture2D Texture { get; }
     }
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
-        IEnumerable<string> To { get; }
     }
 
     public class AccessToken
@@ -73,30 +66,6 @@ namespace Facebook.Unity
         public AccessToken AccessToken { get; internal set; }
         public Texture2D Texture { get; internal set; }
 
-        public IList<object> ResultList
-        {
-            get { return ResultDictionary != null ? ResultDictionary.TryGet("data") as IList<object> : null; }
-        }
-
-        public string PostId
-        {
-            get { return ResultDictionary != null ? ResultDictionary.TryGet("postId") as string : null; }
-        }
-
-        public string RequestID
-        {
-            get { return ResultDictionary != null ? ResultDictionary.TryGet("request") as string : null; }
-        }
-
-        public IEnumerable<string> To
-        {
-            get
-            {
-                var list = ResultDictionary != null ? ResultDictionary.TryGet("to") as IList<object> : null;
-                return list != null ? list.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).ToList() : null;
-            }
-        }
-
         LocalResult(string raw, string error, bool cancelled)
         {
             RawResult = raw;
@@ -123,15 +92,6 @@ namespace Facebook.Unity
         public override string ToString()
         {
             return RawResult;
-        }
-    }
-
-    internal static class DictionaryExtensions
-    {
-        internal static object TryGet(this IDictionary<string, object> d, string key)
-        {
-            object v;
-            return d.TryGetValue(key, out v) ? v : null;
         }
     }
 }

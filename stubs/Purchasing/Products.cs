@@ -7,9 +7,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public class ProductDefinition
@@ -80,16 +78,9 @@ namespace UnityEngine.Purchasing
 
         public Product[] all { get { return products.ToArray(); } }
 
-        public HashSet<Product> set { get { return new HashSet<Product>(products); } }
-
         public Product WithID(string id)
         {
             return products.FirstOrDefault(p => p.definition.id == id);
-        }
-
-        public Product WithStoreSpecificID(string id)
-        {
-            return products.FirstOrDefault(p => p.definition.storeSpecificId == id);
         }
     }
 
@@ -124,8 +115,6 @@ namespace UnityEngine.Purchasing
         {
             return new ConfigurationBuilder();
         }
-
-        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(definitions); } }
 
         /// <summary>Adds the product once; a second call with the same id replaces its type.</summary>
         public ConfigurationBuilder AddProduct(string id, ProductType type)

@@ -21,18 +21,14 @@ namespace UnityEngine.Purchasing
         PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        DuplicateTransaction
     }
 
     public enum InitializationFailureReason
     {
         PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 
     public class PurchaseEventArgs
@@ -53,7 +49,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
         void ConfirmPendingPurchase(Product product);
     }
 
@@ -112,13 +107,6 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductCollection products { get; private set; }
-
-        public void InitiatePurchase(string productId)
-        {
-            var product = products.WithID(productId)
-                ?? new Product(new ProductDefinition(productId, ProductType.Consumable), new ProductMetadata(), false);
-            InitiatePurchase(product);
-        }
 
         public void InitiatePurchase(Product product)
         {

@@ -60,8 +60,6 @@ namespace UnityEngine
             return Answer<T>();
         }
 
-        public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args, true); }
-
         public T CallStatic<T>(string methodName, params object[] args)
         {
             Invoke(methodName, args, true);
@@ -80,8 +78,6 @@ namespace UnityEngine
             statics[key] = value;
             return (T)value;
         }
-
-        public void SetStatic<T>(string fieldName, T val) { statics[className + "." + fieldName] = val; }
 
         public void Dispose() { }
 

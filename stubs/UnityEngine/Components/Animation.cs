@@ -26,13 +26,6 @@ namespace UnityEngine
         public float time { get; set; }
         public float speed { get; set; } = 1f;
         public float length { get { return clip == null ? 0f : clip.length; } }
-        public bool enabled { get { return playing; } set { playing = value; } }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -55,14 +48,6 @@ namespace UnityEngine
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 
         public bool isPlaying { get { return states.Any(s => s.playing); } }
-
-        public bool IsPlaying(string name)
-        {
-            var s = this[name];
-            return s != null && s.playing;
-        }
-
-        public int GetClipCount() { return states.Count; }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -90,12 +75,6 @@ namespace UnityEngine
         {
             foreach (var s in states) Halt(s);
             EngineLoop.FrameUpdated -= Tick;
-        }
-
-        public void Stop(string name)
-        {
-            var s = this[name];
-            if (s != null) Halt(s);
         }
 
         public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }

@@ -4,23 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FFTWindow { Rectangular = 0, Triangle = 1, Hamming = 2, Hanning = 3, Blackman = 4, BlackmanHarris = 5 }
+    public enum FFTWindow { Rectangular = 0, BlackmanHarris = 5 }
 
     public enum AudioType
     {
         UNKNOWN = 0,
-        ACC = 1,
-        AIFF = 2,
-        IT = 10,
-        MOD = 12,
         MPEG = 13,
-        OGGVORBIS = 14,
-        S3M = 17,
-        WAV = 20,
-        XM = 21,
-        XMA = 22,
-        VAG = 23,
-        AUDIOQUEUE = 24,
     }
 
     public sealed class AudioClip : Object
@@ -77,8 +66,6 @@ namespace UnityEngine
 
         public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
 
         /// <summary>Playback position in seconds, kept within the clip.</summary>
@@ -121,16 +108,6 @@ namespace UnityEngine
             if (!playing || !paused) return;
             paused = false;
             startFrame = Time.frameCount;
-            Listen();
-        }
-
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        /// <summary>Sounds the clip once beside the main clip, without changing it.</summary>
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip == null || !CanPlay(false)) return;
-            oneShots.Add(clip.length);
             Listen();
         }
 

@@ -4,12 +4,8 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         [SerializeField] float m_FarClipPlane = 1000f;
-        [SerializeField] float m_NearClipPlane = 0.3f;
-        [SerializeField] float m_FieldOfView = 60f;
 
         public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
-        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 
         /// <summary>The first enabled camera in the scene whose object is tagged "MainCamera", or null.</summary>
         public static Camera main

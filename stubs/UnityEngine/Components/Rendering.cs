@@ -74,14 +74,6 @@ namespace UnityEngine
             return colors.TryGetValue(name, out c) ? c : new Color(0f, 0f, 0f, 0f);
         }
 
-        public void SetFloat(string name, float value) { Own(); floats[name] = value; }
-
-        public float GetFloat(string name)
-        {
-            float f;
-            return floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
         public void SetTexture(string name, Texture value) { Own(); textures[name] = value; }
 
         public Texture GetTexture(string name)
@@ -93,12 +85,9 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] Material[] m_Materials = { new Material { name = "Default-Material" } };
         // The copies this renderer made of its materials; other materials are shared and get copied on first read of `material`.
         readonly HashSet<Material> owned = new HashSet<Material>();
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
         public Material sharedMaterial
         {
@@ -110,28 +99,11 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
         /// <summary>This renderer's own copy of its first material, made on first read as Unity does.</summary>
         public Material material
         {
             get { return m_Materials.Length > 0 ? OwnCopy(0) : null; }
             set { sharedMaterial = value; }
-        }
-
-        /// <summary>This renderer's own copies of all its materials.</summary>
-        public Material[] materials
-        {
-            get
-            {
-                for (int i = 0; i < m_Materials.Length; i++) OwnCopy(i);
-                return (Material[])m_Materials.Clone();
-            }
-            set { sharedMaterials = value; }
         }
 
         Material OwnCopy(int index)

@@ -7,15 +7,10 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
         RGB565 = 7,
         DXT1 = 10,
-        DXT5 = 12,
-        BGRA32 = 14,
     }
 
     public class Texture : Object
@@ -53,11 +48,7 @@ namespace UnityEngine
                 Debug.LogError("Trying to read pixel out of bounds");
         }
 
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
-
         public void Apply() { }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
 
         /// <summary>A valid PNG of the texture's size; its pixels are blank (black, opaque for formats without alpha).</summary>
         public byte[] EncodeToPNG()
@@ -79,8 +70,6 @@ namespace UnityEngine
             format = TextureFormat.RGBA32;
             return true;
         }
-
-        public bool LoadImage(byte[] data, bool markNonReadable) { return LoadImage(data); }
     }
 
     public class Sprite : Object

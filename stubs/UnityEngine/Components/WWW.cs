@@ -24,11 +24,6 @@ namespace UnityEngine
         {
             get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value)))); }
         }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
     }
 
     public class WWW : CustomYieldInstruction, IDisposable
@@ -55,7 +50,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         public override bool keepWaiting { get { return !done; } }
 
         /// <summary>Null on success; otherwise what went wrong (e.g. "404 Not Found").</summary>
@@ -88,8 +82,6 @@ namespace UnityEngine
         }
 
         public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false, AudioType.UNKNOWN); }
-
-        public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD, stream, AudioType.UNKNOWN); }
 
         /// <summary>A clip named after the file; its length comes from a WAV header, and is 0 for data that is not WAV.</summary>
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)

@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
         public Transform transform { get { return _gameObject.transform; } }
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 
         public override string name
         {
@@ -22,14 +21,10 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) { return _gameObject.tag == tag; }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
-        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
     }
 
     public class Behaviour : Component
@@ -92,8 +87,6 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1);
@@ -108,10 +101,6 @@ namespace UnityEngine
             coroutines.Remove(routine);
         }
 
-        public void StopCoroutine(IEnumerator routine) { StopCoroutine(coroutines.Find(c => c.routine == routine)); }
-
-        public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => { var stop = c.routine.GetType().Name.Contains("<" + methodName + ">"); if (stop) c.finished = true; return stop; }); }
-
         public void StopAllCoroutines()
         {
             foreach (var c in coroutines) c.finished = true;
@@ -121,13 +110,5 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
     }
 }

@@ -53,8 +53,6 @@ namespace UnityEngine
             if (value) Activate();
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         /// <summary>Sends Awake and OnEnable to every component that has just become active.</summary>
         internal void Activate()
         {
@@ -125,8 +123,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
-
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -154,34 +150,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var result = new List<T>();
-            for (var t = transform; t != null; t = t.parent) result.AddRange(t.gameObject.GetComponents<T>());
-            return result.ToArray();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            foreach (var c in components.ToList()) EngineLoop.SendMessage(c, methodName);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in sceneObjects.ToList())
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                if (name.Contains("/") ? PathOf(go) == name.TrimStart('/') || PathOf(go).EndsWith("/" + name) : go.name == name)
-                    return go;
-            }
-            return null;
-        }
-
-        static string PathOf(GameObject go)
-        {
-            return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
         }
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }

@@ -17,7 +17,6 @@ namespace UnityEngine
         internal TextAsset(byte[] bytes) { data = bytes; }
 
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 

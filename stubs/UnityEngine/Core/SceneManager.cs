@@ -5,19 +5,12 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
-        public bool IsValid() { return name != null; }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return GameObject.sceneObjects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
-        }
     }
 
     public static class SceneManager
@@ -27,10 +20,6 @@ namespace UnityEngine.SceneManagement
         static int? pending;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCount { get { return active.IsValid() ? 1 : 0; } }
-
-        public static int sceneCountInBuildSettings { get { return builders.Count; } }
 
         /// <summary>Registers the builder of the next build index: it adds the objects and scripts the scene holds.</summary>
         public static void RegisterScene(string name, Action build)
@@ -53,12 +42,6 @@ namespace UnityEngine.SceneManagement
                 throw new ArgumentException("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it has not been added to the build settings.");
             pending = sceneBuildIndex;
             if (!EngineLoop.InFrame) LoadPending();
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            LoadScene(sceneName);
-            return new AsyncOperation();
         }
 
         internal static void LoadPending()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.LayerMask (Unity engine): layer bit mask plus layer name <-> index lookup.
+// Stand-in for UnityEngine.LayerMask (Unity engine): layer name to index lookup.
 using System;
 using System.Collections.Generic;
 
@@ -7,13 +7,6 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        private int m_Mask;
-
-        public int value { get => m_Mask; set => m_Mask = value; }
-
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
-        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
-
         private static readonly string[] s_Names = new string[32];
         private static readonly object s_Lock = new object();
 
@@ -44,24 +37,6 @@ namespace UnityEngine
                 }
                 return -1;
             }
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= 32) return "";
-            lock (s_Lock) return s_Names[layer] ?? "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null) throw new ArgumentNullException(nameof(layerNames));
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

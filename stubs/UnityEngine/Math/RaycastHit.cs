@@ -4,10 +4,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
         public float distance;
-        public Vector2 textureCoord;
-        public int triangleIndex;
-        public Collider collider;
     }
 }

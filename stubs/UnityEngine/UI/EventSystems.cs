@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems (Unity UI): pointer handler interfaces, event data, the EventSystem, ExecuteEvents and UIBehaviour, the base of UI components.
+// Stand-in for UnityEngine.EventSystems (Unity UI): pointer handler interfaces, event data, the EventSystem and UIBehaviour, the base of UI components.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -20,25 +20,8 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IPointerEnterHandler : IEventSystemHandler
-    {
-        void OnPointerEnter(PointerEventData eventData);
-    }
-
-    public interface IPointerExitHandler : IEventSystemHandler
-    {
-        void OnPointerExit(PointerEventData eventData);
-    }
-
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual bool used { get { return m_Used; } }
-
-        public virtual void Reset() { m_Used = false; }
-
-        public virtual void Use() { m_Used = true; }
     }
 
     public class BaseEventData : AbstractEventData
@@ -49,17 +32,11 @@ namespace UnityEngine.EventSystems
         {
             m_EventSystem = eventSystem;
         }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value); }
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
@@ -81,69 +58,6 @@ namespace UnityEngine.EventSystems
         public int clickCount { get; set; }
         public bool eligibleForClick { get; set; }
         public InputButton button { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-    }
-
-    /// <summary>Dispatches an event to the handlers on one object, as the input module does after a raycast.</summary>
-    public static class ExecuteEvents
-    {
-        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
-
-        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick((PointerEventData)d);
-        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
-
-        /// <summary>Calls the function on every active and enabled handler of type T on the object; true if there was one.</summary>
-        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
-        {
-            var handlers = new List<T>();
-            if (target != null)
-            {
-                foreach (var h in target.GetComponents<T>())
-                {
-                    var b = h as Behaviour;
-                    if (b == null || b.isActiveAndEnabled) handlers.Add(h);
-                }
-            }
-            foreach (var h in handlers)
-            {
-                try
-                {
-                    functor(h, eventData);
-                }
-                catch (System.Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-            return handlers.Count > 0;
-        }
-
-        /// <summary>The first object from target upwards that holds a handler of type T.</summary>
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            for (var t = root != null ? root.transform : null; t != null; t = t.parent)
-            {
-                foreach (var h in t.gameObject.GetComponents<T>())
-                {
-                    var b = h as Behaviour;
-                    if (b == null || b.isActiveAndEnabled) return t.gameObject;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>Executes on the first object from target upwards that handles T; returns it, or null.</summary>
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-        {
-            var handler = GetEventHandler<T>(root);
-            if (handler != null) Execute(handler, eventData, callbackFunction);
-            return handler;
-        }
     }
 
     /// <summary>Base of the UI components: a MonoBehaviour with overridable lifecycle messages.</summary>
@@ -158,14 +72,11 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDestroy() { }
 
         public virtual bool IsActive() { return isActiveAndEnabled; }
-
-        public bool IsDestroyed() { return this == null; }
     }
 
     public class EventSystem : UIBehaviour
     {
         static readonly List<EventSystem> systems = new List<EventSystem>();
-        GameObject m_CurrentSelected;
 
         /// <summary>The first enabled event system, or null.</summary>
         public static EventSystem current
@@ -176,18 +87,6 @@ namespace UnityEngine.EventSystems
                 systems.Remove(value);
                 if (value != null) systems.Insert(0, value);
             }
-        }
-
-        public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-
-        public bool alreadySelecting { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            if (alreadySelecting) return;
-            alreadySelecting = true;
-            m_CurrentSelected = selected;
-            alreadySelecting = false;
         }
 
         protected override void OnEnable()

@@ -14,16 +14,6 @@ namespace UnityEngine.UI
         Vector2 m_Velocity;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-        public float decelerationRate { get { return m_DecelerationRate; } set { m_DecelerationRate = value; } }
-
-        /// <summary>Content speed in units per second; it fades out when inertia is on.</summary>
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-
-        public void StopMovement() { m_Velocity = Vector2.zero; }
 
         RectTransform viewRect { get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; } }
 

@@ -9,12 +9,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] bool m_Interactable = true;
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
         public virtual bool IsInteractable() { return m_Interactable; }
     }
 
@@ -91,15 +85,7 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
-
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         float ClampValue(float input)
         {
@@ -166,39 +152,10 @@ namespace UnityEngine.UI
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
         bool m_Focused;
 
-        /// <summary>The label that shows the text.</summary>
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
-
-        /// <summary>The most characters the text keeps; 0 means no limit.</summary>
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set
-            {
-                m_CharacterLimit = Math.Max(0, value);
-                if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) text = m_Text.Substring(0, m_CharacterLimit);
-            }
-        }
-
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-
         public string text
         {
             get { return m_Text; }
             set { SetText(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input) { SetText(input, false); }
-
-        public bool isFocused { get { return m_Focused; } }
-
-        /// <summary>Starts editing: the text is typed into until DeactivateInputField.</summary>
-        public void ActivateInputField()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_Focused = true;
         }
 
         /// <summary>Ends editing and reports the final text to onEndEdit.</summary>

@@ -6,7 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>Holds the runtime listeners; they are not serialized, so Instantiate gives a copy none.</summary>
     [Serializable]
@@ -20,20 +19,10 @@ namespace UnityEngine.Events
             if (call != null) listeners.Add(call);
         }
 
-        protected void RemoveDelegate(Delegate call)
-        {
-            if (call != null) listeners.RemoveAll(d => d.Equals(call));
-        }
-
         /// <summary>A snapshot, so a listener may add or remove listeners while the event runs.</summary>
         protected Delegate[] Listeners()
         {
             return listeners.ToArray();
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
         }
 
         public override string ToString()
@@ -49,8 +38,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { AddDelegate(call); }
 
-        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
-
         public void Invoke()
         {
             foreach (var d in Listeners()) ((UnityAction)d)();
@@ -61,8 +48,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
 
         public void Invoke(T0 arg0)
         {
