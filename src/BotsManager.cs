@@ -103,17 +103,6 @@ public class BotsManager : MonoBehaviour
 
     private void LoadBots()
     {
-        var asset = Resources.Load<TextAsset>(BOTS_DATA_PATH);
-        if (asset == null)
-        {
-            Debug.LogWarning("No bot list at Resources/" + BOTS_DATA_PATH);
-            return;
-        }
-
-        var bots = new NewtonSoftSerializer().Deserialize<List<BotCustomParams>>(asset.text);
-        if (bots != null)
-        {
-            _bots = bots;
-        }
+        _bots = FindObjectOfType<FileManager>().LoadFromResource<List<BotCustomParams>>(BOTS_DATA_PATH);
     }
 }

@@ -147,17 +147,6 @@ public class GameEventsManager : MonoBehaviour
 
     private void LoadLocations()
     {
-        var asset = Resources.Load<TextAsset>(LOCATIONS_DATA_PATH);
-        if (asset == null)
-        {
-            Debug.LogWarning("No location list at Resources/" + LOCATIONS_DATA_PATH);
-            return;
-        }
-
-        var locations = new NewtonSoftSerializer().Deserialize<List<LocationData>>(asset.text);
-        if (locations != null)
-        {
-            _locations = locations;
-        }
+        _locations = FindObjectOfType<FileManager>().LoadFromResource<List<LocationData>>(LOCATIONS_DATA_PATH);
     }
 }

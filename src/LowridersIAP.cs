@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -24,29 +23,9 @@ namespace Assets.Scripts.Lowriders_Client.logic.BuyBundle
         private IExtensionProvider _extensionProvider;
 
         /// <summary>
-        /// Purchases the store completed while nobody listened; they stay pending in the store until
-        /// a listener has credited them.
+        /// Raised with the product id of each completed purchase.
         /// </summary>
-        private readonly List<Product> _undelivered = new List<Product>();
-
-        private Action<string> _purchaseCallback;
-
-        /// <summary>
-        /// Raised with the product id of each completed purchase. A purchase completed while nobody
-        /// listened is handed to the next listener as it subscribes.
-        /// </summary>
-        public event Action<string> PurchaseCallback
-        {
-            add
-            {
-                _purchaseCallback += value;
-                DeliverUndelivered();
-            }
-            remove
-            {
-                _purchaseCallback -= value;
-            }
-        }
+        public event Action<string> PurchaseCallback;
 
         private bool IsInitialized
         {
@@ -117,31 +96,16 @@ namespace Assets.Scripts.Lowriders_Client.logic.BuyBundle
                 Debug.Log("IAP: unknown product purchased " + productId);
                 return PurchaseProcessingResult.Complete;
             }
-            // Without a listener nobody credits the pack, so the store keeps it pending until one
-            // subscribes.
-            if (_purchaseCallback == null)
+            if (PurchaseCallback != null)
             {
-                _undelivered.Add(product);
-                return PurchaseProcessingResult.Pending;
+                PurchaseCallback(productId);
             }
-            _purchaseCallback(productId);
             return PurchaseProcessingResult.Complete;
         }
 
         public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
         {
             Debug.Log("IAP: purchase of " + product.definition.id + " failed: " + failureReason);
-        }
-
-        private void DeliverUndelivered()
-        {
-            while (_undelivered.Count > 0 && _purchaseCallback != null)
-            {
-                var product = _undelivered[0];
-                _undelivered.RemoveAt(0);
-                _purchaseCallback(product.definition.id);
-                _storeController.ConfirmPendingPurchase(product);
-            }
         }
     }
 }

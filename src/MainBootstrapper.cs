@@ -15,7 +15,7 @@ public class MainBootstrapper : MonoBehaviour
 
     private static readonly Type[] _managers =
     {
-        typeof(GameManager), typeof(UIManager), typeof(AudioManager), typeof(MusicManager), typeof(LocalizationManager),
+        typeof(FileManager), typeof(GameManager), typeof(UIManager), typeof(AudioManager), typeof(MusicManager), typeof(LocalizationManager),
         typeof(AlternativeInputManager), typeof(CarManager), typeof(ShopManager), typeof(SocialManager), typeof(GameEventsManager),
         typeof(ExclusiveManager), typeof(SyncManager), typeof(BotsManager), typeof(PaintManager), typeof(NewDecalsManager),
         typeof(GameAdsProvider), typeof(LowridersIAP), typeof(LoadingScreen), typeof(PlatformManager),
@@ -36,7 +36,8 @@ public class MainBootstrapper : MonoBehaviour
         ManagerLocator.Register<INavigationManager>(new NavigationManager());
         ManagerLocator.Register<ICreditsManager>(new CreditsManager(settingsAssistant));
 
-        // PlatformManager looks the others up when it wakes, so it comes last.
+        // The managers look FileManager up when they wake, and PlatformManager the others, so
+        // FileManager comes first and PlatformManager last.
         foreach (var manager in _managers)
         {
             var managerObject = new GameObject(manager.Name);

@@ -106,10 +106,9 @@ public class ShopManager : MonoBehaviour
 			DontDestroyOnLoad(gameObject);
 			// Without scene data the decals on sale come from Resources "Data/ShopDecals" (a JSON
 			// list of ShopDecal), each with the sprite "Decals/<spriteID>".
-			var decalsFile = Resources.Load<TextAsset>("Data/ShopDecals");
-			if ((shopDecals == null || shopDecals.Count == 0) && decalsFile != null)
+			if (shopDecals == null || shopDecals.Count == 0)
 			{
-				shopDecals = new NewtonSoftSerializer().Deserialize<List<ShopDecal>>(decalsFile.text);
+				shopDecals = FindObjectOfType<FileManager>().LoadFromResource<List<ShopDecal>>("Data/ShopDecals");
 				shopDecals.ForEach(d => d.sprite = Resources.Load<Sprite>("Decals/" + d.data.spriteID));
 			}
 		}

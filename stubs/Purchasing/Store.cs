@@ -12,8 +12,7 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
@@ -21,8 +20,7 @@ namespace UnityEngine.Purchasing
         PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        PaymentDeclined,
-        DuplicateTransaction
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
@@ -49,7 +47,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreListener
@@ -89,7 +86,6 @@ namespace UnityEngine.Purchasing
         static int nextTransaction = 1;
 
         readonly IStoreListener listener;
-        readonly List<Product> pending = new List<Product>();
         Product purchasing;
 
         /// <summary>For tests only: the next purchase of this product is paid and succeeds. Each call pays for one purchase.</summary>
@@ -116,14 +112,9 @@ namespace UnityEngine.Purchasing
                 Fail(product, PurchaseFailureReason.ProductUnavailable);
                 return;
             }
-            if (purchasing != null || pending.Contains(product))
+            if (purchasing != null)
             {
                 Fail(product, PurchaseFailureReason.ExistingPurchasePending);
-                return;
-            }
-            if (product.definition.type != ProductType.Consumable && product.hasReceipt)
-            {
-                Fail(product, PurchaseFailureReason.DuplicateTransaction);
                 return;
             }
             if (!TakePaidMark(product.definition.id))
@@ -137,22 +128,15 @@ namespace UnityEngine.Purchasing
                 purchasing = null;
                 product.transactionID = "fake-" + nextTransaction++.ToString(CultureInfo.InvariantCulture);
                 product.receipt = Receipt(product);
-                var result = PurchaseProcessingResult.Pending;
                 try
                 {
-                    result = listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    listener.ProcessPurchase(new PurchaseEventArgs(product));
                 }
                 catch (Exception e)
                 {
                     Debug.LogException(e);
                 }
-                if (result == PurchaseProcessingResult.Pending) pending.Add(product);
             });
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
-            pending.Remove(product);
         }
 
         void Fail(Product product, PurchaseFailureReason reason)
