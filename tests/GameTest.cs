@@ -66,6 +66,44 @@ public abstract class GameTest : IDisposable
         Boot();
     }
 
+    /// <summary>
+    /// Signs in from the main menu with the local identity id / name and waits for the account link.
+    /// </summary>
+    protected void SignIn(string id, string name)
+    {
+        Environment.SetEnvironmentVariable("FB_USER_ID", id);
+        Environment.SetEnvironmentVariable("FB_USER_NAME", name);
+        Opened<MainMenuDialog>().LoginToFB();
+        RunUntil(() => Player.nickname == name);
+    }
+
+    /// <summary>
+    /// Quits and starts the game on another device: signed out, with a data folder of its own.
+    /// </summary>
+    protected void NewDevice(string folder)
+    {
+        Facebook.Unity.FB.LogOut();
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Folder, folder));
+        Boot();
+    }
+
+    /// <summary>
+    /// A player "Rival" signs in and sends the server a hopping record with these hop times; then the
+    /// game starts on the device "me".
+    /// </summary>
+    protected void RivalPostsHops(params float[] hops)
+    {
+        SignIn("rival", "Rival");
+        var record = new UI.LastHoppingData { CarID = "Starter", CarGarageID = CarManager.ins.currentCarData.GarageID };
+        record.HoppingSeconds1.AddRange(hops);
+        Player.LastHopping = record;
+        bool sent = false;
+        PlatformManager.ins.SyncLastHopping(() => sent = true);
+        RunUntil(() => sent);
+        NewDevice("me");
+    }
+
     protected static void Run(float seconds)
     {
         EngineLoop.Run(seconds, FRAME);

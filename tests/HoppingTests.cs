@@ -64,14 +64,6 @@ public class HoppingTests : GameTest
         return match;
     }
 
-    private void SignIn(string id, string name)
-    {
-        Environment.SetEnvironmentVariable("FB_USER_ID", id);
-        Environment.SetEnvironmentVariable("FB_USER_NAME", name);
-        Opened<MainMenuDialog>().LoginToFB();
-        RunUntil(() => Player.nickname == name);
-    }
-
     [Theory]
     [InlineData("1", false)]
     [InlineData("2", true)]
@@ -242,15 +234,8 @@ public class HoppingTests : GameTest
     {
         StartServer();
         Boot();
-        SignIn("rival", "Rival");
-        Player.LastHopping = new LastHoppingData { CarID = "Starter", CarGarageID = CarManager.ins.currentCarData.GarageID, HoppingSeconds1 = { 15f, 10f } };
-        PlatformManager.ins.SyncLastHopping();
-        RunUntil(() => File.Exists(Path.Combine(Server.DataFolder, "hopping.json")));
-        Facebook.Unity.FB.LogOut();
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Folder, "me"));
+        RivalPostsHops(15f, 10f);
         Environment.SetEnvironmentVariable("FB_USER_ID", "me");
-        Boot();
         OpenMap();
         Item("1").PlayLocation();
 

@@ -15,14 +15,6 @@ public class ServerTests : GameTest
         StartServer();
     }
 
-    private void SignIn(string id, string name)
-    {
-        Environment.SetEnvironmentVariable("FB_USER_ID", id);
-        Environment.SetEnvironmentVariable("FB_USER_NAME", name);
-        Opened<MainMenuDialog>().LoginToFB();
-        RunUntil(() => Player.nickname == name);
-    }
-
     [Fact]
     public void StartLoadsTheCatalogueFromTheServerAndCachesIt()
     {
@@ -81,13 +73,8 @@ public class ServerTests : GameTest
     public void TheOpponentSearchFindsAnotherPlayersHoppingRecord()
     {
         Boot();
-        SignIn("rival", "Rival");
-        Player.LastHopping = new LastHoppingData { CarID = "Starter", CarGarageID = CarManager.ins.currentCarData.GarageID, HoppingSeconds1 = { 15f } };
-        bool sent = false;
-        PlatformManager.ins.SyncLastHopping(() => sent = true);
-        RunUntil(() => sent);
+        RivalPostsHops(15f);
 
-        FB_LogOutAndRestartAs("me");
         SignIn("me", "Me");
         var data = GameEventsManager.ins.locationsdata.First(l => l.locationID == "1");
         Dialogs.Open<SelectEventDialog>(false, null, data, true).PlayOnlineHopping();
@@ -95,13 +82,5 @@ public class ServerTests : GameTest
 
         Assert.Equal("Rival", GameEventsManager.ins.onlineOpponentData.Username);
         Assert.Equal(new[] { 15f }, GameEventsManager.ins.onlineOpponentData.lastHoppingData.HoppingSeconds1);
-    }
-
-    private void FB_LogOutAndRestartAs(string folder)
-    {
-        Facebook.Unity.FB.LogOut();
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Folder, folder));
-        Boot();
     }
 }

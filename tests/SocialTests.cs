@@ -19,14 +19,6 @@ public class SocialTests : GameTest
         base.Dispose();
     }
 
-    private void SignIn(string id, string name)
-    {
-        Environment.SetEnvironmentVariable("FB_USER_ID", id);
-        Environment.SetEnvironmentVariable("FB_USER_NAME", name);
-        Opened<MainMenuDialog>().LoginToFB();
-        RunUntil(() => Player.nickname == name);
-    }
-
     /// <summary>
     /// Signs in and puts this game in the account's cloud save, as the autosync after a purchase does.
     /// </summary>
@@ -35,14 +27,6 @@ public class SocialTests : GameTest
         SignIn(id, name);
         SyncManager.ins.Autosync();
         RunUntil(() => !Player.isFirstSync);
-    }
-
-    private void NewDevice(string folder)
-    {
-        FB.LogOut();
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Folder, folder));
-        Boot();
     }
 
     private CloudDataDialog OpenCloudMenu()
@@ -271,12 +255,7 @@ public class SocialTests : GameTest
     {
         StartServer();
         Boot();
-        SignIn("rival", "Rival");
-        Player.LastHopping = new LastHoppingData { CarID = "Starter", CarGarageID = CarManager.ins.currentCarData.GarageID, HoppingSeconds1 = { 15f } };
-        bool sent = false;
-        PlatformManager.ins.SyncLastHopping(() => sent = true);
-        RunUntil(() => sent);
-        NewDevice("me");
+        RivalPostsHops(15f);
         File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "me.jpg"), new Texture2D(8, 8).EncodeToPNG());
         SignIn("me", "Me");
 
