@@ -24,12 +24,12 @@ public static class GameScenes
     }
 
     /// <summary>
-    /// Registers the scenes and loads the first one, as the player does at launch.
+    /// Registers the scenes and loads the one the build starts on, as the player does at launch.
     /// </summary>
-    public static void Start()
+    public static void Start(int firstScene)
     {
         Register();
-        SceneManager.LoadScene(FIRST_SCENE);
+        SceneManager.LoadScene(firstScene);
     }
 
     private static void Garage(GarageStarterState state)

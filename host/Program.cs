@@ -9,8 +9,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Does the engine's part: starts the game on the first scene, steps the frame loop in real time
-/// and reads commands, one a line:
+/// Does the engine's part: starts the game on the first scene (or on the build index given as the
+/// argument: 0 is the expansion-file build's loader), steps the frame loop in real time and reads
+/// commands, one a line:
 ///   tap Type[.index].Method [args]   call a public handler of an open dialog or scene script
 ///   set Type[.index].field value     change a slider, toggle or input field of it
 ///   key KeyCode                      press a key for one frame (Escape is the back button)
@@ -22,7 +23,7 @@ public static class Program
 {
     private const float FRAME = 1f / 30f;
 
-    public static int Main()
+    public static int Main(string[] args)
     {
         var commands = new BlockingCollection<string>();
         new Thread(() =>
@@ -35,7 +36,7 @@ public static class Program
             commands.Add("quit");
         }) { IsBackground = true }.Start();
 
-        GameScenes.Start();
+        GameScenes.Start(args.Length > 0 ? int.Parse(args[0]) : GameScenes.FIRST_SCENE);
         var clock = System.Diagnostics.Stopwatch.StartNew();
         double busyUntil = 0;
         while (!Application.isQuitting)

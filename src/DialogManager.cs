@@ -77,6 +77,11 @@ public class DialogManager : IDialogManager, IManager
 
     public void Escape()
     {
+        // The back key does nothing while the loading view covers the screen.
+        if (MainBootstrapper.blockAllInput)
+        {
+            return;
+        }
         _opened.RemoveAll(d => d == null);
         var top = _opened.LastOrDefault(d => d.IsOpened && !d.isForseEnabled);
         if (top != null)

@@ -29,6 +29,8 @@ public class GarageStarter : MonoBehaviour
                 {
                     _dialogManager.Open<SequrityTermsDialog>();
                 }
+                // The version check starts once the menu is up, so an update prompt shows on top.
+                PlatformManager.ins.GetCurrentGameVersionCode(PlatformManager.ins.CheckGameVersionAndLoadData);
             }
         }else if (state == GarageStarterState.AUTODEALER)
         {

@@ -98,7 +98,7 @@ public class GetCurrencyMarketDialog : BasePopUpDialog
     /// <summary>
     /// Unknown product IDs grant nothing. A purchase turns ads off and syncs the change.
     /// </summary>
-    public void PurchaseSucces(string id)
+    private void PurchaseSucces(string id)
     {
         var gift = currencyList.FirstOrDefault(f => f.packID.Equals(id));
         if (gift != null)

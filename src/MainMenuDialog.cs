@@ -28,7 +28,8 @@ public class MainMenuDialog : BaseDialog
 
     public void OpenSettings()
     {
-        ManagerLocator.Get<IDialogManager>().Open<SettingsDialog>();
+        // Closing the settings brings the player back to this menu.
+        ManagerLocator.Get<IDialogManager>().Open<SettingsDialog>(false, () => ManagerLocator.Get<IDialogManager>().Open<MainMenuDialog>());
         ManagerLocator.Get<IDialogManager>().Close<MainMenuDialog>();
     }
 
@@ -36,7 +37,8 @@ public class MainMenuDialog : BaseDialog
     {
         ManagerLocator.Get<IDialogManager>().Open<GarageSelectCarDialog>();
         ManagerLocator.Get<IDialogManager>().Close<MainMenuDialog>();
-        ManagerLocator.Get<IDialogManager>().Open<TopPanelDialog>();
+        if (!ManagerLocator.Get<IDialogManager>().DialogIsOpened<TopPanelDialog>())
+            ManagerLocator.Get<IDialogManager>().Open<TopPanelDialog>();
     }
 
     public void LoginToFB()

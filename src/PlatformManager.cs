@@ -36,7 +36,6 @@ public class PlatformManager : MonoBehaviour {
     public void Start() {
 
         LoadExistData();
-        GetCurrentGameVersionCode(CheckGameVersionAndLoadData);
 
     }
 

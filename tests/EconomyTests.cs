@@ -69,6 +69,8 @@ public class EconomyTests : GameTest
             FakeStore.MarkPaid("gold_pack_3");
         }
         pack.BuyItem();
+        // Only the store reports a purchase: the host cannot.
+        Program.Run("tap GetCurrencyMarketDialog.PurchaseSucces gold_pack_3");
         Run(0.5f);
 
         Assert.Equal(gold + gained, Player.Gold);
@@ -210,6 +212,18 @@ public class EconomyTests : GameTest
         Assert.Equal(levelUp, Opened<LevelUpDialog>() != null);
         Assert.Equal(rateUs, Opened<RateUsDialog>() != null);
         Assert.Equal(gift, Player.GarageCars.Any(c => c.carID == "CherryPie"));
+    }
+
+    [Fact]
+    public void BackToTheMenuAndToTheGarageAgainKeepsOneHud()
+    {
+        Hud();
+
+        Opened<GarageSelectCarDialog>().BackButtonActions();
+        Opened<MainMenuDialog>().OpenGarage();
+        Run(0.2f);
+
+        Assert.Single(Object.FindObjectsOfType<TopPanelDialog>());
     }
 
     [Fact]

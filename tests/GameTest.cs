@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
         // Nothing listens there: without a started server every request fails, as offline.
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9");
         Environment.SetEnvironmentVariable("FB_USER_ID", null);
+        Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABILITY", null);
         EngineLoop.Reset();
         if (!_scenesRegistered)
         {
@@ -132,6 +133,14 @@ public abstract class GameTest : IDisposable
     protected static IDialogManager Dialogs
     {
         get { return ManagerLocator.Get<IDialogManager>(); }
+    }
+
+    /// <summary>
+    /// Takes the device off the network.
+    /// </summary>
+    protected static void Offline()
+    {
+        Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABILITY", "NotReachable");
     }
 
     protected static ISettingsAssistant Player

@@ -100,15 +100,8 @@ public class GarageTests : GameTest
     public void FriendsNeedTheNetwork()
     {
         var hub = OpenHub();
-        Application.internetReachability = NetworkReachability.NotReachable;
-        try
-        {
-            hub.OpenFriendsDialog();
-        }
-        finally
-        {
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        }
+        Offline();
+        hub.OpenFriendsDialog();
 
         Assert.NotNull(Opened<NoInternetConnectionDialog>());
         Assert.Null(Opened<FriendsDialog>());
@@ -172,9 +165,11 @@ public class GarageTests : GameTest
     {
         OpenHub().OpenPhotoDialog();
         var photo = Opened<PhotoDialog>();
+        Func<IEnumerable<bool>> shown = () => new[] { "_showPanelsPanel", "_liftingPanel", "_jumpingPanel" }.Select(p => Field<GameObject>(photo, p).activeSelf);
+        Assert.Equal(new[] { true, false, false }, shown());
 
         photo.ShowJumping();
-        Assert.Equal(new[] { false, false, true }, new[] { "_showPanelsPanel", "_liftingPanel", "_jumpingPanel" }.Select(p => Field<GameObject>(photo, p).activeSelf));
+        Assert.Equal(new[] { false, false, true }, shown());
         Time.timeScale = 0.3f;
         photo.BackButtonActions();
         Run(0.2f);

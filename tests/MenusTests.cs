@@ -96,6 +96,28 @@ public class MenusTests : GameTest
     }
 
     [Fact]
+    public void TheUpdatePromptShowsOverTheMenuAndTheTerms()
+    {
+        StartLoggedServer();
+        File.WriteAllText(Path.Combine(Server.DataFolder, "version.txt"), "2.0");
+        Boot();
+        RunUntil(() => Opened<OldVersionDialog>() != null);
+
+        Assert.StartsWith("OldVersionDialog", Program.ScreenText().Split("\n== ").Last());
+    }
+
+    [Fact]
+    public void ClosingTheSettingsOpenedFromTheMenuReturnsToTheMenu()
+    {
+        Boot();
+
+        Settings().BackButtonActions();
+        Run(0.2f);
+
+        Assert.NotNull(Opened<MainMenuDialog>());
+    }
+
+    [Fact]
     public void AcceptedTermsAreNotAskedAgain()
     {
         Boot();
@@ -167,7 +189,7 @@ public class MenusTests : GameTest
     public void PromoCodesAskForAConnectionOffline()
     {
         Boot();
-        Application.internetReachability = NetworkReachability.NotReachable;
+        Offline();
 
         Settings().OpenPromocodesDialog();
 
@@ -344,7 +366,6 @@ public class MenusTests : GameTest
     public override void Dispose()
     {
         Application.quitting -= OnQuit;
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Input.acceleration = Vector3.zero;
         Lean.Localization.LeanLocalization.CurrentLanguage = null;
         base.Dispose();

@@ -16,7 +16,6 @@ public class ServicesTests : GameTest
 
     public override void Dispose()
     {
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Application.platform = RuntimePlatform.LinuxPlayer;
         DG.Tweening.DOTween.timeScale = 1;
         base.Dispose();
@@ -90,6 +89,8 @@ public class ServicesTests : GameTest
     {
         var dialog = OpenMusicPlayer();
         dialog.SearchMusic();
+        Input.Press(KeyCode.Escape);
+        Run(0.2f);
         Assert.NotNull(Opened<LoadingView>());
         RunUntil(() => Opened<LoadingView>() == null);
         Assert.Equal(MusicPlayerCategory.GAME_MUSIC, Music.currentCategory);
@@ -163,7 +164,7 @@ public class ServicesTests : GameTest
     public void NoticesShowTextWaitToastAndOfflineRefusal()
     {
         Boot();
-        Application.internetReachability = NetworkReachability.NotReachable;
+        Offline();
         Opened<MainMenuDialog>().LoginToFB();
         Assert.NotNull(Opened<NoInternetConnectionDialog>());
         Dialogs.Open<MessageDialog>(false, null, "Saved");

@@ -149,25 +149,6 @@ public class SocialTests : GameTest
     }
 
     [Fact]
-    public void FriendsNeedAConnection()
-    {
-        Boot();
-        Opened<MainMenuDialog>().OpenGarage();
-        Application.internetReachability = NetworkReachability.NotReachable;
-        try
-        {
-            Opened<GarageSelectCarDialog>().OpenFriendsDialog();
-        }
-        finally
-        {
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        }
-
-        Assert.Null(Opened<FriendsDialog>());
-        Assert.NotNull(Opened<NoInternetConnectionDialog>());
-    }
-
-    [Fact]
     public void TheCloudMenuUploadsThisGameOnceConfirmed()
     {
         StartServer();

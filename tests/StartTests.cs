@@ -21,6 +21,18 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void TheExpansionFileBuildWaitsForItsMainFileThenStarts()
+    {
+        SceneManager.LoadScene(0);
+        Run(1f);
+        Assert.Equal("ObbLoader", SceneManager.GetActiveScene().name);
+
+        System.IO.File.WriteAllText(System.IO.Path.Combine(System.IO.Directory.CreateDirectory(GooglePlayDownloader.GetExpansionFilePath()).FullName, "main.1.game.obb"), "data");
+
+        RunUntil(() => SceneManager.GetActiveScene().name == "Garage" && Opened<MainMenuDialog>() != null);
+    }
+
+    [Fact]
     public void OpeningTheGarageShowsTheStartingCar()
     {
         Boot();

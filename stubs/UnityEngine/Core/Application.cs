@@ -41,7 +41,11 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>The device's network state; the environment variable UNITY_INTERNET_REACHABILITY set to NotReachable takes it offline.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get { return Environment.GetEnvironmentVariable("UNITY_INTERNET_REACHABILITY") == "NotReachable" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
         public static bool isQuitting { get; private set; }
 
         public static void OpenURL(string url)

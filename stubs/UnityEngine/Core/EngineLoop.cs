@@ -18,7 +18,7 @@ namespace UnityEngine
         /// <summary>True while a frame runs; a scene load asked for then waits for the frame's end.</summary>
         public static bool InFrame { get; private set; }
 
-        /// <summary>Raised once a frame after Update and the coroutines, before LateUpdate (tweens and audio advance here).</summary>
+        /// <summary>Raised once a frame after Update and the coroutines, before LateUpdate and OnGUI (tweens and audio advance here).</summary>
         public static event Action FrameUpdated;
 
         /// <summary>Runs one frame that lasts <paramref name="realDelta"/> seconds of real time.</summary>
@@ -37,6 +37,7 @@ namespace UnityEngine
                 RunCoroutines(IsDue);
                 FrameUpdated?.Invoke();
                 ForEachBehaviour("LateUpdate");
+                ForEachBehaviour("OnGUI");
                 RunCoroutines(c => c.waitingOn is WaitForEndOfFrame);
                 RunDestroys();
             }

@@ -118,6 +118,7 @@ namespace UnityEngine
         ///   Script                                 the root carries that script
         ///   Script.field = value                   a serialized value (number, bool, enum name or text)
         ///   Script.field.member = value            a value inside a serialized class
+        ///   Script.field._activeSelf = false       the object a reference field holds starts inactive
         ///   Script.field += Child [member=value]... a new child object carrying Child, with those
         ///                                          values, appended to a list or array field
         ///                                          (a [Serializable] class Child is appended itself),
