@@ -29,6 +29,11 @@ public class PhpRequest<T>
     public string stringData;
     public SucessResponseData SucessResponseData;
 
+    /// <summary>
+    /// The HTTP status of the answer; 0 when none came.
+    /// </summary>
+    public int statusCode;
+
     public event Action<T> WhenSuccess;
     public event Action WhenError;
 
@@ -88,6 +93,7 @@ public class PhpRequest<T>
             yield return null;
         }
 
+        statusCode = send.IsCompletedSuccessfully ? (int)send.Result.StatusCode : 0;
         if (send.IsFaulted || send.IsCanceled || !send.Result.IsSuccessStatusCode)
         {
             stringData = send.IsCompleted && !send.IsFaulted && !send.IsCanceled ? send.Result.ReasonPhrase : "no answer";

@@ -18,7 +18,7 @@ public class SyncManager : MonoBehaviour
 
     /// <summary>
     /// True while simpleUserDataCloud holds the account's cloud save: set by a successful download
-    /// or upload, cleared by a failed download.
+    /// or upload, cleared by a download that finds none or fails.
     /// </summary>
     private bool _hasCloudData;
 
@@ -37,7 +37,8 @@ public class SyncManager : MonoBehaviour
     /// <summary>
     /// Called after purchases and matches: when the player is signed in, uploads the profile and
     /// sends the last hopping record. Until this account's cloud save has been matched with this
-    /// device (isFirstSync), an existing cloud save is taken instead of being overwritten.
+    /// device (isFirstSync), an existing cloud save is taken instead of being overwritten, and
+    /// this profile is uploaded only when the server says the account has none yet.
     /// </summary>
     public void Autosync()
     {
@@ -49,13 +50,13 @@ public class SyncManager : MonoBehaviour
 
         if (settings.isFirstSync)
         {
-            DownloadCloudUserData(found =>
+            DownloadCloudUserData(answered =>
             {
-                if (found)
+                if (_hasCloudData)
                 {
                     TemporaySaveData();
                 }
-                else
+                else if (answered)
                 {
                     UploadAfterAutosync();
                 }
@@ -103,8 +104,10 @@ public class SyncManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Fetches the cloud save into simpleUserDataCloud. The callback gets false when there is none
-    /// or the request fails; simpleUserDataCloud then keeps what it had, but is not restored.
+    /// Fetches the cloud save into simpleUserDataCloud. When the server answers 404, the account has
+    /// no save yet: simpleUserDataCloud is emptied and the callback gets true, with nothing to
+    /// restore. The callback gets false when the request fails or the answer is empty;
+    /// simpleUserDataCloud then keeps what it had, but is not restored.
     /// </summary>
     public void DownloadCloudUserData(Action<bool> callback)
     {
@@ -141,9 +144,13 @@ public class SyncManager : MonoBehaviour
         {
             // What was kept is no longer known to be this account's current save.
             _hasCloudData = false;
+            if (request.statusCode == 404)
+            {
+                simpleUserDataCloud = new CloudUserData();
+            }
             if (callback != null)
             {
-                callback(false);
+                callback(request.statusCode == 404);
             }
         };
     }
@@ -151,11 +158,12 @@ public class SyncManager : MonoBehaviour
     /// <summary>
     /// Called after a download: the downloaded save stays aside in simpleUserDataCloud until the
     /// player chooses in CloudDataDialog, except on the first sync with this account
-    /// (isFirstSync, set at sign-in), when the account's save is restored at once.
+    /// (isFirstSync, set at sign-in), when the account's save is restored at once, unless, as
+    /// CloudDataDialog.TryDownload refuses it, it comes from a newer game version.
     /// </summary>
     public void TemporaySaveData()
     {
-        if (!_hasCloudData)
+        if (!_hasCloudData || new Version(simpleUserDataCloud.gameVersion) > new Version(Application.version))
         {
             return;
         }

@@ -75,23 +75,44 @@ public class SocialTests : GameTest
         Assert.Equal(string.Empty, Player.Facebook_ID ?? string.Empty);
     }
 
-    [Fact]
-    public void SigningInFromTheProfileOnANewDeviceRestoresTheCloudSave()
+    [Theory]
+    [InlineData("1.0", 777)]
+    [InlineData("2.0", 0)]
+    public void SigningInFromTheProfileOnANewDeviceRestoresTheCloudSaveUnlessItsGameVersionIsNewer(string cloudVersion, int restored)
     {
         StartServer();
         Boot();
+        Environment.SetEnvironmentVariable("UNITY_APP_VERSION", cloudVersion);
         SignIn("p1", "Ann");
         ManagerLocator.Get<ICreditsManager>().GiveCurrency(CurrencyItemID.MONEY_CURRENCY_ITEM_ID, 777);
         SyncManager.ins.Autosync();
         RunUntil(() => !Player.isFirstSync);
         int money = Player.Money;
+        Environment.SetEnvironmentVariable("UNITY_APP_VERSION", null);
 
         NewDevice("second");
         Opened<MainMenuDialog>().OpenGarage();
         OpenCloudMenu();
 
         Assert.Equal("Ann", Player.nickname);
-        Assert.Equal(money, Player.Money);
+        Assert.Equal(money - 777 + restored, Player.Money);
+    }
+
+    [Fact]
+    public void ADownloadThatFailsAtTheFirstSyncLeavesTheCloudSaveAsItWas()
+    {
+        StartServer();
+        string save = Path.Combine(Server.DataFolder, "saves", "p1.json");
+        Directory.CreateDirectory(Path.GetDirectoryName(save));
+        File.WriteAllText(save, "a save this game cannot read");
+        Boot();
+        SignIn("p1", "Ann");
+
+        SyncManager.ins.Autosync();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        RunUntil(() => clock.Elapsed.TotalSeconds > 2);
+
+        Assert.Equal("a save this game cannot read", File.ReadAllText(save));
     }
 
     [Fact]
@@ -165,6 +186,20 @@ public class SocialTests : GameTest
 
         Assert.Null(Opened<FriendsDialog>());
         Assert.NotNull(Opened<NoInternetConnectionDialog>());
+    }
+
+    [Fact]
+    public void ANewAccountOpensAnEmptyCloudMenuAndUploadsThisGame()
+    {
+        StartServer();
+        Boot();
+        SignIn("p1", "Ann");
+
+        var cloud = OpenCloudMenu();
+        Assert.Equal("0", cloud.cloudData.carsCountText.text);
+        cloud.Upload();
+
+        Assert.Equal("Game uploaded to the cloud.", Message());
     }
 
     [Fact]
