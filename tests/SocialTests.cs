@@ -116,6 +116,20 @@ public class SocialTests : GameTest
     }
 
     [Fact]
+    public void ASignedInPlayerStaysSignedInAfterARestartAndSyncs()
+    {
+        StartServer();
+        Boot();
+        SignInWithACloudSave("p1", "Ann");
+        ManagerLocator.Get<ICreditsManager>().GiveCurrency(CurrencyItemID.MONEY_CURRENCY_ITEM_ID, 777);
+
+        Restart();
+
+        Assert.False(Opened<MainMenuDialog>().connectButton.gameObject.activeSelf);
+        RunUntil(() => SyncManager.ins.simpleUserDataCloud.money == Player.Money);
+    }
+
+    [Fact]
     public void TheResultScreenSharesTheScoreAndAScreenshot()
     {
         Boot();

@@ -1,7 +1,8 @@
-// Stand-in for Facebook.Unity (Facebook SDK for Unity): sign-in with a local identity from settings (FB_USER_ID, FB_USER_NAME, FB_USER_EMAIL), logged out at start; Graph calls answered from that identity.
+// Stand-in for Facebook.Unity (Facebook SDK for Unity): sign-in with a local identity from settings (FB_USER_ID, FB_USER_NAME, FB_USER_EMAIL), kept across launches (a file under persistentDataPath) until LogOut, as the SDK keeps it; Graph calls answered from that identity.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -22,6 +23,8 @@ namespace Facebook.Unity
     {
         static int nextId = 1;
 
+        static string LoginFile { get { return Path.Combine(Application.persistentDataPath, "facebook-login.txt"); } }
+
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn
@@ -31,11 +34,15 @@ namespace Facebook.Unity
 
         /// <summary>
         /// There is no SDK to load: initialised at once, and onInitComplete runs before Init returns.
-        /// onHideUnity is never called, as no Facebook screen covers the game.
+        /// onHideUnity is never called, as no Facebook screen covers the game. The login kept from the
+        /// last launch (user id, expiry ticks, permissions, a line each) is restored, as by the SDK.
         /// </summary>
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
             IsInitialized = true;
+            var kept = File.Exists(LoginFile) ? File.ReadAllLines(LoginFile) : null;
+            AccessToken.CurrentAccessToken = kept == null ? null
+                : new AccessToken("local-" + kept[0], kept[0], new DateTime(long.Parse(kept[1], CultureInfo.InvariantCulture), DateTimeKind.Utc), kept.Skip(2), null);
             if (onInitComplete == null) return;
             try
             {
@@ -60,6 +67,7 @@ namespace Facebook.Unity
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
+            File.Delete(LoginFile);
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
@@ -125,6 +133,7 @@ namespace Facebook.Unity
                 if (!granted.Contains(p)) granted.Add(p);
             var token = new AccessToken("local-" + userId, userId, DateTime.UtcNow.AddDays(60), granted, DateTime.UtcNow);
             AccessToken.CurrentAccessToken = token;
+            File.WriteAllLines(LoginFile, new[] { userId, token.ExpirationTime.Ticks.ToString(CultureInfo.InvariantCulture) }.Concat(granted));
             var answer = new Dictionary<string, object>
             {
                 { "access_token", token.TokenString },
