@@ -105,6 +105,22 @@ public class TuningTests : GameTest
         Assert.Equal(new[] { "Rims 20", "Tires 10" }, CartLines());
     }
 
+    [Fact]
+    public void EachPartCategoryHasItsButtonAndThoseTheCarLacksAreHidden()
+    {
+        OpenTuning();
+        Opened<TuningDialog>().OpenDetailsDialog();
+        Run(0.2f);
+        var details = Opened<TuningDetailsDialog>();
+        var buttons = details.GetComponentsInChildren<ChangeDetailsTuningStateButton>();
+        buttons.Single(b => b.state == TuningDetailStates.COOLERS).OnPointerClick(null);
+        details.Next();
+
+        Assert.Equal(6, buttons.Length);
+        Assert.DoesNotContain(buttons, b => b.state == TuningDetailStates.VISORS);
+        Assert.Equal(0, Pending.CoolerAir);
+    }
+
     [Theory]
     [InlineData(TuningDetailStates.COOLERS, -1, 1)]
     [InlineData(TuningDetailStates.COOLERS, 3, -1)]
@@ -159,6 +175,25 @@ public class TuningTests : GameTest
         Assert.Equal(Color.green, body.color);
         Assert.Equal("0", Cart<PaintCarDialog>().totalCostText.text);
         Assert.Equal(new[] { "Paint 0" }, CartLines());
+    }
+
+    [Fact]
+    public void TheSelectorsPaintTheGlassAndTheRims()
+    {
+        OpenTuning();
+        Opened<TuningDialog>().OpenPaintDialog();
+        Run(0.2f);
+        var paint = Opened<PaintCarDialog>();
+        foreach (var part in new[] { CarPartType.GLASSES, CarPartType.RIMS })
+        {
+            paint.GetComponentsInChildren<SelectableElement>().Single(s => s.partType == part).OnPointerClick(null);
+            Field<ColorSlidersPanel>(paint, "colorSliders").SetHue(1f / 3f);
+            Field<ColorSlidersPanel>(paint, "colorSliders").SetSaturation(1f);
+        }
+
+        Assert.Equal(Color.green, Car.glass.sharedMaterial.color);
+        Assert.Equal(Color.green, Car.wheelsAxis[0].wheel.rimMesh.sharedMaterial.color);
+        Assert.NotEqual(Color.green, Car.body.sharedMaterial.color);
     }
 
     [Fact]
