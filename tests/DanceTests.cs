@@ -147,18 +147,21 @@ public class DanceTests : GameTest
     }
 
     [Theory]
-    [InlineData(true, 1)]
-    [InlineData(false, 0)]
-    public void AClassicDanceHitsWhenTheMovePressedIsTheFallingOne(bool rightMove, int hits)
+    [InlineData(true, 0.4f, 1, "100%")]
+    [InlineData(true, 0.3f, 1, "77%")]
+    [InlineData(false, 0.4f, 0, "")]
+    public void AClassicDanceHitsWhenTheFallingMoveIsPressedNearTheMiddleWithThatAccuracy(bool rightMove, float pressAfter, int hits, string accuracy)
     {
         var dance = Dance<GameplayDanceDialog>("Classic");
         dance.StartDance();
         Play(() => dance.SpawnedButtonsArray.Count > 0);
+        Run(pressAfter);
 
         var falling = dance.SpawnedButtonsArray[0].move;
         dance.GetComponentsInChildren<ClassicDanceMoveButton>().First(b => (b.move == falling) == rightMove).OnPointerClick(null);
 
         Assert.Equal(hits, dance.hitsCount);
+        Assert.Equal(accuracy, dance.percentOfAccuracyText.text);
     }
 
     /// <summary>

@@ -215,6 +215,20 @@ public class MenusTests : GameTest
         applied();
     }
 
+    [Fact]
+    public void TheGraphicsRowsShowTheSavedChoiceAndTakeATappedOne()
+    {
+        Boot();
+        Player.QualityShadows = 1;
+        Settings().OpenGraphicsSettings();
+        var graphics = Opened<GraphicsSettingsDialog>();
+        graphics.AntiAliasing.toggles[2].OnPointerClick(null);
+
+        Assert.Equal(new[] { false, true, false }, graphics.Shadows.toggles.Select(t => t.isOn));
+        Assert.Equal(new[] { false, false, true, false }, graphics.AntiAliasing.toggles.Select(t => t.isOn));
+        Assert.Equal(4, QualitySettings.antiAliasing);
+    }
+
     [Theory]
     [InlineData(0, 0, 0)]
     [InlineData(3, 8, 3)]

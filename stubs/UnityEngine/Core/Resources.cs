@@ -122,7 +122,10 @@ namespace UnityEngine
         ///                                          values, appended to a list or array field
         ///                                          (a [Serializable] class Child is appended itself),
         ///                                          or put under the object a reference field holds;
-        ///                                          a bare script name adds it to the child too
+        ///                                          a bare script name adds it to the child too; a
+        ///                                          list's child sits under the script that holds it;
+        ///                                          a Transform member given as x,y,z is a point beside
+        ///                                          the child (same parent) at that local position
         ///   += Child [member=value]...             a new child object carrying Child that no field refers to
         /// </summary>
         static GameObject BuildPrefab(string file, string name)
@@ -173,7 +176,7 @@ namespace UnityEngine
                 if (typeof(Component).IsAssignableFrom(itemType))
                 {
                     var child = new GameObject(field.Name, true);
-                    child.transform.SetParent(holder != null ? holder.transform : go.transform, false);
+                    child.transform.SetParent(holder != null ? holder.transform : script is Component ? ((Component)script).transform : go.transform, false);
                     item = child.AddComponent(itemType);
                 }
                 else item = FieldSerializer.BlankItem(itemType, go);
@@ -182,6 +185,15 @@ namespace UnityEngine
                     // A bare script name adds that script to the child too.
                     if (pair.Length == 1) { ((Component)item).gameObject.AddComponent(FindType(pair[0])); continue; }
                     var member = Field(item.GetType(), pair[0]);
+                    if (member.FieldType == typeof(Transform))
+                    {
+                        // A point, such as the start of a track, moved from the child to beside it.
+                        var point = (Transform)member.GetValue(item);
+                        var xyz = pair[1].Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                        point.SetParent(((Component)item).transform.parent, false);
+                        point.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+                        continue;
+                    }
                     member.SetValue(item, Parse(pair[1], member.FieldType));
                 }
                 if (holder != null) continue;
