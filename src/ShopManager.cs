@@ -37,8 +37,7 @@ public class ShopManager : MonoBehaviour
 	internal void RemoveTuning(TuningProduct product)
 	{
 		var orginalTuning = CarManager.ins.currentCarData.tuning;
-		// Each product id restores only its own field; Visor has no branch here, so removing it
-		// from the cart changes nothing.
+		// Each product id restores only its own field.
 		if (product.id.Equals(TuningDetailStates.PAINT))
 		{
 			tunedCarData.tuning.paintParams = orginalTuning.paintParams;
@@ -66,6 +65,10 @@ public class ShopManager : MonoBehaviour
 		if (product.id.Equals(TuningDetailStates.WHEEL_ARCH))
 		{
 			tunedCarData.tuning.wheelArch = orginalTuning.wheelArch;
+		}
+		if (product.id.Equals(TuningDetailStates.VISORS))
+		{
+			tunedCarData.tuning.Visor = orginalTuning.Visor;
 		}
 		// Decals are undone by opposite action: a removed one is re-added from the garage car, an
 		// added one is deleted, a changed one is copied back from the original.

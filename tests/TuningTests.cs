@@ -234,19 +234,32 @@ public class TuningTests : GameTest
     [Fact]
     public void RemovingACartLineRevertsThatPartOnly()
     {
-        OpenTuning();
+        Boot();
+        var cars = Player.GarageCars;
+        cars[0].carID = "Cruiser";
+        Player.GarageCars = cars;
+        Opened<MainMenuDialog>().OpenGarage();
+        Run(0.2f);
+        Opened<GarageSelectCarDialog>().OpenTuningDialog();
+        Run(0.2f);
         var details = Details(TuningDetailStates.RIMS);
+        details.Next();
+        details.ChangeState(TuningDetailStates.VISORS);
         details.Next();
         details.ChangeState(TuningDetailStates.WHEEL_ARCH);
         details.Next();
         var cart = Cart<TuningDetailsDialog>();
 
-        Object.FindObjectsOfType<ShopItemView>().First(v => v.product != null && v.product.id == TuningDetailStates.RIMS).RemoveTuning();
-        Run(0.2f);
+        foreach (var part in new[] { TuningDetailStates.RIMS, TuningDetailStates.VISORS })
+        {
+            Object.FindObjectsOfType<ShopItemView>().First(v => v.product != null && v.product.id == part).RemoveTuning();
+            Run(0.2f);
+        }
 
         Assert.Equal(new[] { "Wheel Arch 10" }, CartLines());
         Assert.Equal("10", cart.totalCostText.text);
         Assert.Equal(0, Pending.rimsID);
+        Assert.False(Car.visors[0].gameObject.activeSelf);
         Assert.True(Pending.wheelArch);
     }
 
