@@ -460,6 +460,10 @@ public class CarManager : MonoBehaviour {
 			_settingAssistant.CurrentSlectedCarNumber = tempCars.Count-1;
 		}
 		SpawnCar(Vector3.zero, tempCars[_settingAssistant.CurrentSlectedCarNumber].carID, tempCars[_settingAssistant.CurrentSlectedCarNumber]);
+		if(lastSpawnedCar != null)
+		{
+			lastSpawnedCar.GetComponent<BaseCarController>().Handbrake(true);
+		}
 		UIManager.ins.Changed ();
 	}
 

@@ -60,6 +60,7 @@ public class GarageTests : GameTest
         Assert.Equal(index, Player.CurrentSlectedCarNumber);
         Assert.Equal(carID + "_1", CarManager.ins.currentCarData.GarageID);
         Assert.StartsWith(carID, CarManager.ins.lastSpawnedCar.name);
+        Assert.True(CarManager.ins.lastSpawnedCar.GetComponent<EVP.VehicleController>().isEnabledHandbrake);
         Assert.Contains("carsCountText: " + (index + 1) + "/3", Program.ScreenText());
     }
 
