@@ -88,6 +88,8 @@ public static class GameScenes
             sector.ways.Add(way);
             var brakeZone = new GameObject("Brake zone", typeof(SAICBrakeZone), typeof(BoxCollider));
             new GameObject("Brake zones", typeof(SAICBrakeZonesContainer)).GetComponent<SAICBrakeZonesContainer>().brakeZones.Add(brakeZone.transform);
+            // Below the streets, the zone that puts a fallen car back at the scene's start.
+            new GameObject("Respawn zone", typeof(CarRespawner), typeof(BoxCollider)).transform.position = new Vector3(0, -50, 0);
         }
         controller.SetActive(true);
     }

@@ -35,6 +35,15 @@ public class TuningTests : GameTest
         Run(0.2f);
     }
 
+    private static void City()
+    {
+        Opened<MainMenuDialog>().OpenGarage();
+        Run(0.2f);
+        Opened<GarageSelectCarDialog>().OpenSelectLocationDialog();
+        RunUntil(() => SceneManager.GetActiveScene().name == "City");
+        Run(0.5f);
+    }
+
     private static TuningDetailsDialog Details(TuningDetailStates state)
     {
         Opened<TuningDialog>().OpenDetailsDialog();
@@ -303,11 +312,7 @@ public class TuningTests : GameTest
     {
         Boot();
         Player.hydraulicSound = hydraulicSound;
-        Opened<MainMenuDialog>().OpenGarage();
-        Run(0.2f);
-        Opened<GarageSelectCarDialog>().OpenSelectLocationDialog();
-        RunUntil(() => SceneManager.GetActiveScene().name == "City");
-        Run(0.5f);
+        City();
         var car = CarManager.ins.PlayerCarController;
         var lights = car.GetComponent<CarLights>();
         var front = car.frontSuspension[0].transform;
@@ -333,6 +338,21 @@ public class TuningTests : GameTest
         Run(1f);
         Assert.True(lights.backRedLight.activeSelf);
         Assert.Equal(5f, front.localEulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void ACarThatFallsIntoTheRespawnZoneIsPutBack()
+    {
+        Boot();
+        City();
+        var car = CarManager.ins.lastSpawnedCar;
+        car.transform.position = new Vector3(5, -60, 5);
+        car.GetComponent<Rigidbody>().velocity = Vector3.down * 30;
+
+        Object.FindObjectOfType<CarRespawner>().OnTriggerEnter(car.GetComponent<Collider>());
+
+        Assert.Equal(GameSceneController.ins.transform.position, car.transform.position);
+        Assert.Equal(Vector3.zero, car.GetComponent<Rigidbody>().velocity);
     }
 
     [Theory]

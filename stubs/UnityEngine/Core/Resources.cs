@@ -116,13 +116,18 @@ namespace UnityEngine
         /// A prefab file holds one entry a line ('#' starts a comment); the object is an asset until
         /// instantiated. Entries:
         ///   Script                                 the root carries that script
-        ///   Script.field = value                   a serialized value (number, bool, enum name or text)
+        ///   layer = Name                           the root's layer
+        ///   Script.field = value                   a serialized value (number, bool, enum name or text);
+        ///                                          a reference field is given a script's name and holds
+        ///                                          the nearest such script, on the object or above it
+        ///                                          (a Transform field: that script's transform)
         ///   Script.field.member = value            a value inside a serialized class
         ///   Script.field += Child [member=value]... a new child object carrying Child, with those
         ///                                          values, appended to a list or array field
         ///                                          (a [Serializable] class Child is appended itself),
         ///                                          or put under the object a reference field holds;
-        ///                                          a bare script name adds it to the child too
+        ///                                          a bare script name adds it to the child too, and a
+        ///                                          member Child lacks is set on such an added script
         ///   += Child [member=value]...             a new child object carrying Child that no field refers to
         /// </summary>
         static GameObject BuildPrefab(string file, string name)
@@ -153,6 +158,7 @@ namespace UnityEngine
                         Field(looseItem.GetType(), pair[0]).SetValue(looseItem, Parse(pair[1], Field(looseItem.GetType(), pair[0]).FieldType));
                     continue;
                 }
+                if (target == "layer") { go.layer = LayerMask.NameToLayer(line.Substring(eq + 1).Trim()); continue; }
                 // The script's name may hold dots (a namespace); what follows it is a field, or a
                 // path to a field inside a serialized class.
                 var dot = target.IndexOf('.');
@@ -162,7 +168,7 @@ namespace UnityEngine
                 for (int i = 0; i < path.Length - 1; i++) script = Field(script.GetType(), path[i]).GetValue(script);
                 var field = Field(script.GetType(), path[path.Length - 1]);
                 var value = line.Substring(eq + 1).Trim();
-                if (!append) { field.SetValue(script, Parse(value, field.FieldType)); continue; }
+                if (!append) { field.SetValue(script, Parse(value, field.FieldType, go)); continue; }
                 var words = value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 // A [Serializable] class is held in the list itself, as Unity serializes it.
                 var itemType = FindType(words[0]);
@@ -181,8 +187,10 @@ namespace UnityEngine
                 {
                     // A bare script name adds that script to the child too.
                     if (pair.Length == 1) { ((Component)item).gameObject.AddComponent(FindType(pair[0])); continue; }
-                    var member = Field(item.GetType(), pair[0]);
-                    member.SetValue(item, Parse(pair[1], member.FieldType));
+                    var owner = item is Component && Field(item.GetType(), pair[0], false) == null
+                        ? ((Component)item).gameObject.components.FirstOrDefault(c => Field(c.GetType(), pair[0], false) != null) ?? item : item;
+                    var member = Field(owner.GetType(), pair[0]);
+                    member.SetValue(owner, Parse(pair[1], member.FieldType, owner is Component ? ((Component)owner).gameObject : go));
                 }
                 if (holder != null) continue;
                 var list = (System.Collections.IList)field.GetValue(script);
@@ -198,19 +206,25 @@ namespace UnityEngine
             return go;
         }
 
-        static System.Reflection.FieldInfo Field(Type type, string name)
+        static System.Reflection.FieldInfo Field(Type type, string name, bool required = true)
         {
             for (var t = type; t != null; t = t.BaseType)
             {
                 var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
                 if (f != null) return f;
             }
+            if (!required) return null;
             throw new InvalidOperationException(type.Name + " has no field " + name);
         }
 
-        static object Parse(string value, Type type)
+        static object Parse(string value, Type type, GameObject owner = null)
         {
             if (type.IsEnum) return Enum.Parse(type, value);
+            for (var t = owner != null && typeof(Component).IsAssignableFrom(type) ? owner.transform : null; t != null; t = t.parent)
+            {
+                var script = t.gameObject.GetComponent(FindType(value));
+                if (script != null) return type == typeof(Transform) ? script.transform : script;
+            }
             if (type == typeof(string)) return value;
             return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
