@@ -341,6 +341,22 @@ public class TuningTests : GameTest
     }
 
     [Fact]
+    public void TheHudsHydraulicsButtonRaisesItsWheelAndStretchesItsCylinder()
+    {
+        Boot();
+        City();
+        var raise = Opened<GameplayControlDialog>().GetComponentsInChildren<EmulButton>().Single(b => b.key == KeyCode.Keypad8);
+        var back = CarManager.ins.PlayerCarController.backSuspension;
+
+        raise.OnPointerDown(null);
+        Run(1f);
+        raise.OnPointerUp(null);
+
+        Assert.Equal(new[] { -0.5f, 0f }, back.Select(b => (float)Math.Round(b.transform.localPosition.z, 2)));
+        Assert.Equal(1f, back[0].transform.localScale.z, 1);
+    }
+
+    [Fact]
     public void ACarThatFallsIntoTheRespawnZoneIsPutBack()
     {
         Boot();
