@@ -35,6 +35,15 @@ public class TuningTests : GameTest
         Run(0.2f);
     }
 
+    private static void City()
+    {
+        Opened<MainMenuDialog>().OpenGarage();
+        Run(0.2f);
+        Opened<GarageSelectCarDialog>().OpenSelectLocationDialog();
+        RunUntil(() => SceneManager.GetActiveScene().name == "City");
+        Run(0.5f);
+    }
+
     private static TuningDetailsDialog Details(TuningDetailStates state)
     {
         Opened<TuningDialog>().OpenDetailsDialog();
@@ -269,19 +278,32 @@ public class TuningTests : GameTest
     [Fact]
     public void RemovingACartLineRevertsThatPartOnly()
     {
-        OpenTuning();
+        Boot();
+        var cars = Player.GarageCars;
+        cars[0].carID = "Cruiser";
+        Player.GarageCars = cars;
+        Opened<MainMenuDialog>().OpenGarage();
+        Run(0.2f);
+        Opened<GarageSelectCarDialog>().OpenTuningDialog();
+        Run(0.2f);
         var details = Details(TuningDetailStates.RIMS);
+        details.Next();
+        details.ChangeState(TuningDetailStates.VISORS);
         details.Next();
         details.ChangeState(TuningDetailStates.WHEEL_ARCH);
         details.Next();
         var cart = Cart<TuningDetailsDialog>();
 
-        Object.FindObjectsOfType<ShopItemView>().First(v => v.product != null && v.product.id == TuningDetailStates.RIMS).RemoveTuning();
-        Run(0.2f);
+        foreach (var part in new[] { TuningDetailStates.RIMS, TuningDetailStates.VISORS })
+        {
+            Object.FindObjectsOfType<ShopItemView>().First(v => v.product != null && v.product.id == part).RemoveTuning();
+            Run(0.2f);
+        }
 
         Assert.Equal(new[] { "Wheel Arch 10" }, CartLines());
         Assert.Equal("10", cart.totalCostText.text);
         Assert.Equal(0, Pending.rimsID);
+        Assert.False(Car.visors[0].gameObject.activeSelf);
         Assert.True(Pending.wheelArch);
     }
 
@@ -325,11 +347,7 @@ public class TuningTests : GameTest
     {
         Boot();
         Player.hydraulicSound = hydraulicSound;
-        Opened<MainMenuDialog>().OpenGarage();
-        Run(0.2f);
-        Opened<GarageSelectCarDialog>().OpenSelectLocationDialog();
-        RunUntil(() => SceneManager.GetActiveScene().name == "City");
-        Run(0.5f);
+        City();
         var car = CarManager.ins.PlayerCarController;
         var lights = car.GetComponent<CarLights>();
         var front = car.frontSuspension[0].transform;
@@ -355,6 +373,37 @@ public class TuningTests : GameTest
         Run(1f);
         Assert.True(lights.backRedLight.activeSelf);
         Assert.Equal(5f, front.localEulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void TheHudsHydraulicsButtonRaisesItsWheelAndStretchesItsCylinder()
+    {
+        Boot();
+        City();
+        var raise = Opened<GameplayControlDialog>().GetComponentsInChildren<EmulButton>().Single(b => b.key == KeyCode.Keypad8);
+        var back = CarManager.ins.PlayerCarController.backSuspension;
+
+        raise.OnPointerDown(null);
+        Run(1f);
+        raise.OnPointerUp(null);
+
+        Assert.Equal(new[] { -0.5f, 0f }, back.Select(b => (float)Math.Round(b.transform.localPosition.z, 2)));
+        Assert.Equal(1f, back[0].transform.localScale.z, 1);
+    }
+
+    [Fact]
+    public void ACarThatFallsIntoTheRespawnZoneIsPutBack()
+    {
+        Boot();
+        City();
+        var car = CarManager.ins.lastSpawnedCar;
+        car.transform.position = new Vector3(5, -60, 5);
+        car.GetComponent<Rigidbody>().velocity = Vector3.down * 30;
+
+        Object.FindObjectOfType<CarRespawner>().OnTriggerEnter(car.GetComponent<Collider>());
+
+        Assert.Equal(GameSceneController.ins.transform.position, car.transform.position);
+        Assert.Equal(Vector3.zero, car.GetComponent<Rigidbody>().velocity);
     }
 
     [Theory]
