@@ -40,9 +40,12 @@ public class MainBootstrapper : MonoBehaviour
         // FileManager comes first and PlatformManager last.
         foreach (var manager in _managers)
         {
-            var managerObject = new GameObject(manager.Name);
+            // A manager whose fields hold assets (AudioManager's clips) is made from its prefab
+            // under Resources/Managers.
+            var prefab = Resources.Load<GameObject>("Managers/" + manager.Name);
+            var managerObject = prefab != null ? Instantiate(prefab, transform) : new GameObject(manager.Name);
             managerObject.transform.SetParent(transform, false);
-            managerObject.AddComponent(manager);
+            if (prefab == null) managerObject.AddComponent(manager);
         }
     }
 

@@ -109,13 +109,14 @@ public class ServicesTests : GameTest
     [Theory]
     [InlineData(true, 1)]
     [InlineData(false, 0)]
-    public void AButtonClickSoundsOnceUnlessEffectsAreOff(bool effects, int sounds)
+    public void AButtonClickSoundsForItsClipUnlessEffectsAreOff(bool effects, int sounds)
     {
         Boot();
         Opened<MainMenuDialog>().OpenSettings();
         Opened<SettingsDialog>().OpenAudioSettings();
         Opened<AudioSettingsDialog>().soundEffectsToggle.isOn = effects;
         Add<UIButtonClickSound>("Button").OnPointerClick(null);
+        Run(0.2f);
         Assert.Equal(sounds, Object.FindObjectsOfType<AudioObject>().Count(a => a.source.isPlaying));
         Run(0.1f);
         Assert.Empty(Object.FindObjectsOfType<AudioObject>());

@@ -301,7 +301,6 @@ public class TuningTests : GameTest
 
         Array.ForEach(new[] { KeyCode.Y, KeyCode.L, KeyCode.M, KeyCode.S }, Input.Press);
         bool heard = false, reversing = false;
-        // A blank clip lasts no time: its sound object is looked for within the frame it plays.
         Action listen = () => heard |= Object.FindObjectsOfType<AudioObject>().Any(a => a.source.clip == AudioManager.ins.sfxHydraulicUp);
         EngineLoop.FrameUpdated += listen;
         for (int i = 0; i < 4; i++)

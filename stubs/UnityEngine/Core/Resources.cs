@@ -116,7 +116,9 @@ namespace UnityEngine
         /// A prefab file holds one entry a line ('#' starts a comment); the object is an asset until
         /// instantiated. Entries:
         ///   Script                                 the root carries that script
-        ///   Script.field = value                   a serialized value (number, bool, enum name or text)
+        ///   Script.field = value                   a serialized value (number, bool, enum name or text),
+        ///                                          or for an asset field (an AudioClip ...) the
+        ///                                          asset's path under Resources
         ///   Script.field.member = value            a value inside a serialized class
         ///   Script.field += Child [member=value]... a new child object carrying Child, with those
         ///                                          values, appended to a list or array field
@@ -212,6 +214,7 @@ namespace UnityEngine
         {
             if (type.IsEnum) return Enum.Parse(type, value);
             if (type == typeof(string)) return value;
+            if (typeof(Object).IsAssignableFrom(type)) return Load(value, type);
             return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
