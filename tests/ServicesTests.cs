@@ -106,6 +106,15 @@ public class ServicesTests : GameTest
         Assert.Equal(2, Music.patchesToAudio.Count);
     }
 
+    [Fact]
+    public void AfterAnAutomaticSearchWithoutOwnMusicTheNextGameTrackFollows()
+    {
+        OpenMusicPlayer().GetComponentsInChildren<MusicPlayerListElement>()[2].OnPointerClick(null);
+        Dialogs.Open<SelectMusicCategoryDialog>().AutomaticSearchMusic();
+        Run(76f);
+        Assert.Equal("Cruising", Mini.trackNameText.text);
+    }
+
     [Theory]
     [InlineData(true, 1)]
     [InlineData(false, 0)]
