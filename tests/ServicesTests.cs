@@ -107,16 +107,26 @@ public class ServicesTests : GameTest
         Assert.Equal(2, Music.patchesToAudio.Count);
     }
 
+    [Fact]
+    public void AfterAnAutomaticSearchWithoutOwnMusicTheNextGameTrackFollows()
+    {
+        OpenMusicPlayer().GetComponentsInChildren<MusicPlayerListElement>()[2].OnPointerClick(null);
+        Dialogs.Open<SelectMusicCategoryDialog>().AutomaticSearchMusic();
+        Run(76f);
+        Assert.Equal("Cruising", Mini.trackNameText.text);
+    }
+
     [Theory]
     [InlineData(true, 1)]
     [InlineData(false, 0)]
-    public void AButtonClickSoundsOnceUnlessEffectsAreOff(bool effects, int sounds)
+    public void AButtonClickSoundsForItsClipUnlessEffectsAreOff(bool effects, int sounds)
     {
         Boot();
         Opened<MainMenuDialog>().OpenSettings();
         Opened<SettingsDialog>().OpenAudioSettings();
         Opened<AudioSettingsDialog>().soundEffectsToggle.isOn = effects;
         Add<UIButtonClickSound>("Button").OnPointerClick(null);
+        Run(0.2f);
         Assert.Equal(sounds, Object.FindObjectsOfType<AudioObject>().Count(a => a.source.isPlaying));
         Run(0.1f);
         Assert.Empty(Object.FindObjectsOfType<AudioObject>());

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioClip, AudioSource, FFTWindow and AudioType (Unity engine): clips know their length; a source "plays" by moving its time with the frame loop and stops at the clip's end; no sound is made.
+// Stand-in for UnityEngine.AudioClip, AudioSource, FFTWindow and AudioType (Unity engine): clips know their length; a source "plays" by moving its time with the frame loop and stops at the clip's end; no sound is made, each play is logged with the clip's name and length.
 using System;
 using System.Collections.Generic;
 
@@ -81,6 +81,7 @@ namespace UnityEngine
         public void Play()
         {
             if (!CanPlay()) return;
+            Debug.Log("Plays '" + m_Clip.name + "' " + m_Clip.length.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " s");
             if (playing && !paused) m_Time = 0f;
             playing = true;
             paused = false;

@@ -120,7 +120,9 @@ namespace UnityEngine
         ///   Script.field = value                   a serialized value (number, bool, enum name or text);
         ///                                          a reference field is given a script's name and holds
         ///                                          the nearest such script, on the object or above it
-        ///                                          (a Transform field: that script's transform)
+        ///                                          (a Transform field: that script's transform); an
+        ///                                          asset field (an AudioClip ...) is given the asset's
+        ///                                          path under Resources
         ///   Script.field.member = value            a value inside a serialized class
         ///   Script.field._activeSelf = false       the object a reference field holds starts inactive
         ///   Script.field += Child [member=value]... a new child object carrying Child, with those
@@ -239,6 +241,7 @@ namespace UnityEngine
                 if (script != null) return type == typeof(Transform) ? script.transform : script;
             }
             if (type == typeof(string)) return value;
+            if (typeof(Object).IsAssignableFrom(type)) return Load(value, type);
             return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
