@@ -81,7 +81,7 @@ public class MenusTests : GameTest
     }
 
     [Fact]
-    public void AnOutdatedGameAsksForTheUpdateAndLoadsNoData()
+    public void AnOutdatedGameAsksForTheUpdateOverTheMenuAndLoadsNoData()
     {
         StartLoggedServer();
         File.WriteAllText(Path.Combine(Server.DataFolder, "version.txt"), "2.0");
@@ -90,20 +90,11 @@ public class MenusTests : GameTest
 
         Opened<OldVersionDialog>().GetUpdate();
 
-        Assert.Contains("descriptionText: Your version 1.0 is out of date. Please update to 2.0.", Program.ScreenText());
+        var screen = Program.ScreenText();
+        Assert.Contains("descriptionText: Your version 1.0 is out of date. Please update to 2.0.", screen);
+        Assert.StartsWith("OldVersionDialog", screen.Split("\n== ").Last());
         Assert.StartsWith("market://details?id=", Application.openedURLs.Last());
         Assert.False(Requested("GetGameBalance"));
-    }
-
-    [Fact]
-    public void TheUpdatePromptShowsOverTheMenuAndTheTerms()
-    {
-        StartLoggedServer();
-        File.WriteAllText(Path.Combine(Server.DataFolder, "version.txt"), "2.0");
-        Boot();
-        RunUntil(() => Opened<OldVersionDialog>() != null);
-
-        Assert.StartsWith("OldVersionDialog", Program.ScreenText().Split("\n== ").Last());
     }
 
     [Fact]
