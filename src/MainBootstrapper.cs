@@ -43,7 +43,7 @@ public class MainBootstrapper : MonoBehaviour
             // A manager whose fields hold assets (AudioManager's clips) is made from its prefab
             // under Resources/Managers.
             var prefab = Resources.Load<GameObject>("Managers/" + manager.Name);
-            var managerObject = prefab != null ? Instantiate(prefab, transform) : new GameObject(manager.Name);
+            var managerObject = prefab != null ? Instantiate(prefab) : new GameObject(manager.Name);
             managerObject.transform.SetParent(transform, false);
             if (prefab == null) managerObject.AddComponent(manager);
         }

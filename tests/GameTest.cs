@@ -54,6 +54,9 @@ public abstract class GameTest : IDisposable
     {
         SceneManager.LoadScene(GameScenes.FIRST_SCENE);
         RunUntil(() => Opened<MainMenuDialog>() != null);
+        // With a server, the start chain that the menu begins has its answers in real time.
+        float shown = Time.time;
+        RunUntil(() => Server == null || Time.time > shown + 0.5f);
         Run(0.5f);
     }
 
