@@ -96,9 +96,10 @@ public class MusicManager : MonoBehaviour
     public void PlayNext()
     {
 		isPaused = false;
-		// Wraps to 0 past the end of whichever list the current category uses.
+		// Wraps to 0 past the end of whichever list the current category uses (the game's while no
+		// user tracks were found).
 		playedTrackIndex++;
-        if (currentCategory == MusicPlayerCategory.GAME_MUSIC)
+        if (currentCategory == MusicPlayerCategory.GAME_MUSIC || patchesToAudio.Count == 0)
         {
             if (playedTrackIndex >= gameMusicPatches.Count)
             {
@@ -124,7 +125,7 @@ public class MusicManager : MonoBehaviour
 		isPaused = false;
         if (playedTrackIndex < 0)
         {
-            if (currentCategory == MusicPlayerCategory.GAME_MUSIC)
+            if (currentCategory == MusicPlayerCategory.GAME_MUSIC || patchesToAudio.Count == 0)
             {
                 playedTrackIndex = gameMusicPatches.Count - 1;
             }
@@ -217,8 +218,8 @@ public class MusicManager : MonoBehaviour
 		playedTrackIndex = id;
 
         // User tracks load from disk asynchronously, so this runs before the clip changes. Bundled
-        // tracks switch at once.
-        if (currentCategory == MusicPlayerCategory.USER_MUSIC)
+        // tracks, and the game's while no user tracks were found, switch at once.
+        if (currentCategory == MusicPlayerCategory.USER_MUSIC && patchesToAudio.Count > 0)
             StartCoroutine(PlayMusicByIdCoroutine(id));
         else
             PlayMusic(GetAudioClipById(id));

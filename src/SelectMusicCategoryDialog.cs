@@ -18,11 +18,11 @@ public class SelectMusicCategoryDialog : BasePopUpDialog
     }
 
     /// <summary>
-    /// Uses USER_MUSIC when user tracks were found, else the game's music, and opens the player.
+    /// Uses USER_MUSIC like SelectMusicManual; only the opened dialog differs.
     /// </summary>
     public void AutomaticSearchMusic()
     {
-        MusicManager.ins.currentCategory = MusicManager.ins.patchesToAudio.Count > 0 ? MusicPlayerCategory.USER_MUSIC : MusicPlayerCategory.GAME_MUSIC;
+        MusicManager.ins.currentCategory = MusicPlayerCategory.USER_MUSIC;
         ManagerLocator.Get<IDialogManager>().Open<MusicPlayerDialog>();
     }
 }

@@ -146,7 +146,7 @@ public class SyncManager : MonoBehaviour
             _hasCloudData = false;
             if (request.statusCode == 404)
             {
-                simpleUserDataCloud = new CloudUserData();
+                simpleUserDataCloud = new CloudUserData { gameVersion = "0.0" };
             }
             if (callback != null)
             {

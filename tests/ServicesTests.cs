@@ -108,12 +108,17 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void AfterAnAutomaticSearchWithoutOwnMusicTheNextGameTrackFollows()
+    public void WithNoOwnTracksTheOwnMusicTabStepsAndMovesOnThroughTheGameMusic()
     {
-        OpenMusicPlayer().GetComponentsInChildren<MusicPlayerListElement>()[2].OnPointerClick(null);
-        Dialogs.Open<SelectMusicCategoryDialog>().AutomaticSearchMusic();
-        Run(76f);
+        var dialog = OpenMusicPlayer();
+        dialog.GetComponentsInChildren<MusicPlayerListElement>()[0].OnPointerClick(null);
+        dialog.ChangeCategory(1);
+        Mini.Previous();
+        Assert.Equal("Lowdown", Mini.trackNameText.text);
+        Mini.Next();
         Assert.Equal("Cruising", Mini.trackNameText.text);
+        Run(97f);
+        Assert.Equal("Hydraulics", Mini.trackNameText.text);
     }
 
     [Theory]

@@ -198,6 +198,22 @@ public class SocialTests : GameTest
     }
 
     [Fact]
+    public void DownloadInANewAccountsCloudMenuAsksAndRestoresNothing()
+    {
+        StartServer();
+        Boot();
+        SignIn("p1", "Ann");
+        var cloud = OpenCloudMenu();
+        int money = Player.Money;
+
+        cloud.TryDownload();
+        Opened<AreYouSureDialog>().Yes();
+
+        Assert.Equal("Cloud save downloaded.", Message());
+        Assert.Equal(money, Player.Money);
+    }
+
+    [Fact]
     public void TheCloudMenuUploadsThisGameOnceConfirmed()
     {
         StartServer();
