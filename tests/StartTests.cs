@@ -18,6 +18,7 @@ public class StartTests : GameTest
         Assert.Equal(new[] { "Starter", "Cruiser", "Bomber", "Classic" }, CarManager.ins.shopCars.ConvertAll(c => c.carID));
         Assert.Equal(100, (int)GameEventsManager.ins.Gamebalance.expForHopping);
         Assert.Equal("Starter", CarManager.ins.currentCarData.carID);
+        Assert.Null(CarManager.ins.PlayerCarController);
     }
 
     [Fact]

@@ -66,7 +66,8 @@ namespace UnityEngine
                 // dialog), so one found on the object or above it is used.
                 var above = t.Namespace != null && t.Namespace.StartsWith("UnityEngine") ? null : FindAbove(owner, t, target);
                 if (above != null) return above;
-                if (depth >= MaxDepth || t.IsAbstract) return null;
+                // A car's controller wakes on its car's vehicle parts, so a scene holds one only once a car spawns.
+                if (depth >= MaxDepth || t.IsAbstract || t.FullName == "BaseCarController") return null;
                 var child = new GameObject(name, owner.isAsset);
                 child.transform.SetParent(owner.transform, false);
                 if (t == typeof(GameObject)) return child;
