@@ -61,7 +61,7 @@ public class BackSuspensionController : MonoBehaviour
         }
 
         if (Input.GetKey (KeyCode.N) || CrossPlatformInputManager.GetButton (KeyCode.N.ToString ())) {
-            AnimationLiftUp ();
+            AnimationLiftDown ();
         }
 
         // Down wins when both keypad buttons are held, so the wheel never lerps toward two targets

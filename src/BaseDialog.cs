@@ -124,6 +124,10 @@ public abstract class BaseDialog : MonoBehaviour, IDialog
         {
             isClosed = true;
         }
+        else
+        {
+            return;
+        }
 
         if (OnClose != null)
         {

@@ -44,6 +44,7 @@ public class BuyRimsDialog : BaseDialog
             view.transform.SetParent(_Content);
             view.transform.localPosition = Vector3.zero;
             view.transform.localScale = Vector3.one;
+            view.SetData(rim);
         }
 
         // Selecting applies the car's current rims again and saves, so opening the dialog previews

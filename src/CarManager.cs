@@ -411,10 +411,11 @@ public class CarManager : MonoBehaviour {
 	internal void SpawnLastGarageCar()
 	{
 		var tempCars = GarageCars;
-		// Count is never negative, so this branch always runs. With an empty garage the index
-		// becomes -1 and the lookup below throws.
-		if (tempCars.Count >= 0) {
+		// An empty garage returns early, as in NextCarGarage.
+		if (tempCars.Count > 0) {
 			_settingAssistant.CurrentSlectedCarNumber = tempCars.Count - 1;
+		} else {
+			return;
 		}
 
 		SpawnCar(Vector3.zero, tempCars[_settingAssistant.CurrentSlectedCarNumber].carID, tempCars[_settingAssistant.CurrentSlectedCarNumber]);
@@ -441,7 +442,7 @@ public class CarManager : MonoBehaviour {
 			_settingAssistant.CurrentSlectedCarNumber = 0;
 		}
 		
-		SpawnCar (Vector3.zero, tempCars [_settingAssistant.CurrentSlectedCarNumber].carID,
+		SpawnCar (pos, tempCars [_settingAssistant.CurrentSlectedCarNumber].carID,
 				tempCars [_settingAssistant.CurrentSlectedCarNumber]);
 		if(lastSpawnedCar != null)
 		{
@@ -453,10 +454,13 @@ public class CarManager : MonoBehaviour {
 	public void PreviousCarGarage()
 	{
 		var tempCars = GarageCars;
+		// An empty garage returns early, as in NextCarGarage.
+		if (tempCars.Count <= 0) {
+			return;
+		}
 		_settingAssistant.CurrentSlectedCarNumber --;
 		if(_settingAssistant.CurrentSlectedCarNumber < 0)
 		{
-			// With an empty garage this sets the index to -1, and the lookup below throws.
 			_settingAssistant.CurrentSlectedCarNumber = tempCars.Count-1;
 		}
 		SpawnCar(Vector3.zero, tempCars[_settingAssistant.CurrentSlectedCarNumber].carID, tempCars[_settingAssistant.CurrentSlectedCarNumber]);

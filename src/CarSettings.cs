@@ -49,13 +49,13 @@ public class CarSettings : MonoBehaviour {
             chrome = findChrome.GetComponent<MeshRenderer>();
         }
 
-        GameObject findInterior = FindCarPart(new string[] {"inter", "interior", "Inter", " Interior"});
+        GameObject findInterior = FindCarPart(new string[] {"inter", "interior", "Inter", "Interior"});
         if (findInterior != null)
         {
             interior = findInterior.GetComponent<MeshRenderer>();
         }
 
-        GameObject findGlass = FindCarPart(new string[] {"glass", "glasses","glas"," Glass"});
+        GameObject findGlass = FindCarPart(new string[] {"glass", "glasses","glas","Glass"});
         if (findGlass != null)
         {
             glass = findGlass.GetComponent<MeshRenderer>();
@@ -162,12 +162,13 @@ public class CarSettings : MonoBehaviour {
             wheel.wheel.transform.SetParent(wheel.transform);
             wheel.wheel.transform.localPosition = Vector3.zero;
             wheel.wheel.transform.localRotation = Quaternion.Euler(Vector3.zero);
-            wheel.wheel.transform.localScale = Vector3.one;
+            // A fitted tire sets the rim's size, as ChangeAllTires does.
+            wheel.wheel.transform.localScale = wheel.tire != null ? wheel.tire.rimScale : Vector3.one;
 
             if (isBigCar)
             {
-                // Big cars get bigCarRadiusRimAdd on every axis, e.g. 0.3 gives a scale of 1.3.
-                wheel.wheel.transform.localScale = Vector3.one + new Vector3(bigCarRadiusRimAdd, bigCarRadiusRimAdd, bigCarRadiusRimAdd);
+                // Big cars get bigCarRadiusRimAdd on every axis, e.g. 0.3 on a scale of one gives 1.3.
+                wheel.wheel.transform.localScale += new Vector3(bigCarRadiusRimAdd, bigCarRadiusRimAdd, bigCarRadiusRimAdd);
             }
         }
     }

@@ -43,8 +43,10 @@ public class ClapCamera : MonoBehaviour
         List<Transform> transforms2 = locationParams.danceCameraPatch.GetComponentsInChildren<Transform>().ToList();
         transforms2.Remove(locationParams.danceCameraPatch);
         transforms = transforms2;
-        // lastChange is set to zero so the first point is applied at once.
+        // lastChange is set to zero so the first point is applied at once; ChangePos steps the
+        // counter from -1 to it.
         lastChange = 0;
+        counter = -1;
         ChangePos();
     }
 }

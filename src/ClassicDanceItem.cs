@@ -58,6 +58,7 @@ public class ClassicDanceItem : MonoBehaviour, IPointerClickHandler
         danceDialog.SpawnedButtonsArray.Add(this);
         transform.localPosition = startTransform.localPosition;
         isBusy = true;
+        canvasGroup.blocksRaycasts = true;
         canvasGroup.alpha = 1;
         transform.localScale = Vector3.one;
 
@@ -110,8 +111,8 @@ public class ClassicDanceItem : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // The score uses the current scale against itemMaxScale, e.g. 0.5 / 0.8 gives 62.
-        danceDialog.Hit((int)(transform.localScale.x * 100 / itemMaxScale), transform);
+        // The score is the item's distance to the middle, as for a pressed move button.
+        danceDialog.Hit(GetPersentage(), transform);
         PushAnimation();
     }
 }

@@ -61,8 +61,8 @@ public class CloudDataDialog : BasePopUpDialog
         cloudData.UpdateView(GameManager.ins.GetCurrentLevelByExp(SyncManager.ins.simpleUserDataCloud.experience)
             .ToString(),
             SyncManager.ins.simpleUserDataCloud.respect.ToString(),
-            SyncManager.ins.simpleUserDataCloud.money.ToString("### ### ### ###"),
-            SyncManager.ins.simpleUserDataCloud.gold.ToString("### ### ### ###"),
+            SyncManager.ins.simpleUserDataCloud.money.ToString("### ### ### ##0"),
+            SyncManager.ins.simpleUserDataCloud.gold.ToString("### ### ### ##0"),
             SyncManager.ins.simpleUserDataCloud.carsCount.ToString(),
             string.Format("{0:MM/dd/yy H:mm:ss}", SyncManager.ins.simpleUserDataCloud.lastSync)
         );
@@ -72,8 +72,8 @@ public class CloudDataDialog : BasePopUpDialog
     {
         localData.UpdateView(GameManager.ins.GetCurrentLevel().ToString(),
             als.Respect.ToString(),
-            als.Money.ToString("### ### ### ###"),
-            als.Gold.ToString("### ### ### ###"),
+            als.Money.ToString("### ### ### ##0"),
+            als.Gold.ToString("### ### ### ##0"),
             CarManager.ins.GarageCars.Count.ToString(),
             String.Empty);
     }

@@ -37,7 +37,7 @@ public class ColorSlidersPanel : MonoBehaviour
 	/// </summary>
 	public Color GetOnlyCurrentColorWitoutBrightnes()
 	{
-		HSBColor blackColor = new HSBColor(HSBColor.FromColor(CurrentColor).h, 1, 1, 1);
+		HSBColor blackColor = new HSBColor(CurrentColorHSB.h, 1, 1, 1);
 
 		return blackColor.ToColor();
 	}

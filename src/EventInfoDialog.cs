@@ -14,6 +14,7 @@ public class EventInfoDialog : BasePopUpDialog
     protected override void OnOpen(params object[] param)
     {
         string uid = param[0] as string;
+        eventData = GameEventsManager.ins.selectedEvent;
         gameTypeNameText.text = GetNameGametype(eventData.gametype);
 
         LocationParams locationParams = GameSceneController.ins.GetLocationData(eventData.locationData.locationID);

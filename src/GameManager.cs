@@ -259,8 +259,8 @@ public class GameManager : MonoBehaviour
         {
             int expForNextLvl = GetExpForNextLevel();
             // Opens the level-up dialog before adding exp, when the award is larger than what
-            // remains to the next threshold.
-            if (exp > expForNextLvl - AssistantLocator.Get<ISettingsAssistant>().Experience)
+            // remains to the next threshold; past the last threshold (-1) there is no next level.
+            if (expForNextLvl >= 0 && exp > expForNextLvl - AssistantLocator.Get<ISettingsAssistant>().Experience)
             {
                 ManagerLocator.Get<IDialogManager>().Open<LevelUpDialog>();
             }

@@ -137,18 +137,22 @@ public class GameplayHoppingDialog : BaseDialog
         opponentDropDownCounter = 0;
         opponentHopCounter = 0;
 
-        // A replayed online opponent copies the saved LastHopping lists into the opponent data; an
-        // empty or null round 3 list falls back to round 1.
+        // A replayed online opponent copies the saved LastHopping lists into the opponent data once,
+        // in the first round; an empty or null round 3 list falls back to round 1.
         if (CarManager.ins.OpponentCarController.isBot && CarManager.ins.OpponentCarController.isOnlineOpponent)
         {
-            LastHoppingData oldData = AssistantLocator.Get<ISettingsAssistant>().LastHopping;
-            // AddRange appends, so a second StartRound in the same match adds the saved lists
-            // again.
+            // AddRange appends, so the later rounds copy an empty record: the first round filled
+            // the lists.
+            LastHoppingData oldData = round == 1 ? AssistantLocator.Get<ISettingsAssistant>().LastHopping : new LastHoppingData();
             opponentHoppingData.lastHoppingData.HoppingSeconds1.AddRange(oldData.HoppingSeconds1);
             opponentHoppingData.lastHoppingData.HoppingSeconds2.AddRange(oldData.HoppingSeconds2);
             if (oldData.HoppingSeconds3 == null || oldData.HoppingSeconds3.Count == 0)
             {
                 opponentHoppingData.lastHoppingData.HoppingSeconds3.AddRange(oldData.HoppingSeconds1);
+            }
+            else
+            {
+                opponentHoppingData.lastHoppingData.HoppingSeconds3.AddRange(oldData.HoppingSeconds3);
             }
 
             opponentHoppingData.lastHoppingData.PushDownSeconds1.AddRange(oldData.PushDownSeconds1);
@@ -156,6 +160,10 @@ public class GameplayHoppingDialog : BaseDialog
             if (oldData.PushDownSeconds3 == null || oldData.PushDownSeconds3.Count == 0)
             {
                 opponentHoppingData.lastHoppingData.PushDownSeconds3.AddRange(oldData.PushDownSeconds1);
+            }
+            else
+            {
+                opponentHoppingData.lastHoppingData.PushDownSeconds3.AddRange(oldData.PushDownSeconds3);
             }
             StartHoppingCoroutineOnlineOpponent();
         }

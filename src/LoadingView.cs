@@ -32,8 +32,12 @@ public class LoadingView : BaseDialog
 
     public void OnDisable()
     {
-        // Input is released whenever the view is disabled, not only when it is destroyed.
-        MainBootstrapper.blockAllInput = false;
+        // Input is released whenever the view is disabled, not only when it is destroyed; a
+        // duplicate that destroys itself leaves the block of the view that shows.
+        if (ins == this)
+        {
+            MainBootstrapper.blockAllInput = false;
+        }
     }
 
     public void ShowWaitText(string text)

@@ -19,12 +19,12 @@ public class LocalizatonModel
         }
         foreach (var i in fileLines)
         {
-            // Splits on '_', so only the parts before the first and second underscores are kept. A
-            // duplicate key throws from Dictionary.Add.
+            // The key is the text before the last '_', as keys such as WRONG_MOVE hold underscores.
+            // A duplicate key throws from Dictionary.Add.
             if (i.Contains("_"))
             {
-                string[] s = i.Split('_');
-                dictionary.Add(s[0], s[1]);
+                int s = i.LastIndexOf('_');
+                dictionary.Add(i.Substring(0, s), i.Substring(s + 1));
             }
         }
         language = languageName;

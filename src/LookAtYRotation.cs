@@ -8,9 +8,8 @@ public class LookAtYRotation : MonoBehaviour {
 	void Update () {
 		
 		
-		// Both positions are the target's, so angleY is always 0 and newTarget equals
-		// target.position.
-		float angleY = Vector3.Dot(target.up,target.position - target.position);
+		// The target's height over this object along target.up is removed, so only Y turns.
+		float angleY = Vector3.Dot(target.up,target.position - transform.position);
 		Vector3 newTarget =	target.position - (target.up * angleY);
 		transform.LookAt(newTarget,target.up);
 	}

@@ -126,11 +126,12 @@ public class MusicPlayerDialog : BasePopUpDialog
         gameTimeSlider.minValue = GameEventsManager.ins.minPlayTime;
         gameTimeSlider.maxValue = GameEventsManager.ins.maxPlayTime;
 
-        // An out-of-range stored time is replaced by the maximum.
+        // An out-of-range stored time is replaced by the maximum, and the slider with it.
         if (GameEventsManager.ins.curPlayTime < GameEventsManager.ins.minPlayTime ||
             GameEventsManager.ins.curPlayTime > GameEventsManager.ins.maxPlayTime)
         {
             GameEventsManager.ins.curPlayTime = GameEventsManager.ins.maxPlayTime;
+            gameTimeSlider.value = GameEventsManager.ins.curPlayTime;
         }
 
         else

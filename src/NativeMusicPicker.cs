@@ -130,6 +130,7 @@ public class NativeMusicPicker : MonoBehaviour
                 AudioErrorEvent("Audio type not supported.");
             }
         }
+        www.Dispose();
     }
 
 }

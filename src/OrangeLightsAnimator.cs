@@ -13,4 +13,9 @@ public class OrangeLightsAnimator : MonoBehaviour
         // Fades tint from white to fullAlpha and back; -1 loops forever.
         mat.DOColor(fullAlpha, "_TintColor", duration).SetLoops(-1, LoopType.Yoyo);
     }
+
+    private void OnDestroy()
+    {
+        DOTween.Kill(mat);
+    }
 }

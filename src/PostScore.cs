@@ -16,9 +16,9 @@ public class PostScore : MonoBehaviour
     {
         string hash = MD5.Md5Sum(name + score + secretKey);
         WWWForm form = new WWWForm();
-        form.AddField("name=", WWW.EscapeURL(name));
-        form.AddField("&score=", score);
-        form.AddField("&hash=", hash);
+        form.AddField("name", name);
+        form.AddField("score", score);
+        form.AddField("hash", hash);
         StartCoroutine(WaitForRequest(new WWW(addScoreUrl, form)));
 
         

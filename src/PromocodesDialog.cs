@@ -125,9 +125,9 @@ public class PromocodesDialog : BasePopUpDialog
 
         StatusText.text = message;
 
-        // Fades in over one second, then a second tween with the same id follows after a 3-second
-        // delay.
+        // Fades in over one second, then, after a 3-second delay, a second tween with the same id
+        // fades it out over one second.
         DOTween.ToAlpha(() => StatusText.color, x => StatusText.color = x, 1, 1).SetId("alphaAnim").OnComplete(
-            () => DOTween.ToAlpha(() => StatusText.color, x => StatusText.color = x, 1, 0).SetDelay(3).SetId("alphaAnim"));
+            () => DOTween.ToAlpha(() => StatusText.color, x => StatusText.color = x, 0, 1).SetDelay(3).SetId("alphaAnim"));
     }
 }

@@ -14,7 +14,7 @@ public class SelectGameTime : MonoBehaviour
          MusicManager.ins.AnyChanged += UpdateView;
      }
 
-     public void OnDestroy()
+     public void OnDisable()
      {
          MusicManager.ins.AnyChanged -= UpdateView;
      }
@@ -33,12 +33,12 @@ public class SelectGameTime : MonoBehaviour
          gameTimeSlider.minValue = GameEventsManager.ins.minPlayTime;
          gameTimeSlider.maxValue = GameEventsManager.ins.maxPlayTime;
          
-         // Out-of-range times snap to the maximum. That branch leaves the slider value as Unity
-         // clamped it.
+         // Out-of-range times snap to the maximum, and the slider with them.
          if (GameEventsManager.ins.curPlayTime < GameEventsManager.ins.minPlayTime ||
              GameEventsManager.ins.curPlayTime > GameEventsManager.ins.maxPlayTime)
          {
              GameEventsManager.ins.curPlayTime = GameEventsManager.ins.maxPlayTime;
+             gameTimeSlider.value = GameEventsManager.ins.curPlayTime;
          }
          else
          {

@@ -60,6 +60,7 @@ public class ShareGameButton : MonoBehaviour, IPointerClickHandler
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 
 		// The file name has one-second resolution, so two shares within the same second overwrite
 		// each other.
@@ -83,8 +84,8 @@ public class ShareGameButton : MonoBehaviour, IPointerClickHandler
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
 
 			// This second setType replaces the earlier text/plain type, so the intent goes out as
-			// image/jpeg.
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			// image/png, the screenshot's format.
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share Via");

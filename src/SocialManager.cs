@@ -424,11 +424,10 @@ public class CarRate
     }
     public float CalculateRating()
     {
-        // Average of rates, e.g. 4, 5 and 3 give 12 / 3 = 4; with no rates the float division
-        // gives NaN, not an exception.
+        // Average of rates, e.g. 4, 5 and 3 give 12 / 3 = 4; with no rates it is 0.
         float summaryRate = rates.Sum(s => s.rate);
         Debug.Log("Rate summary : " + summaryRate);
-        float rate = (summaryRate / RatesCount());
+        float rate = RatesCount() > 0 ? (summaryRate / RatesCount()) : 0;
         Debug.Log("car  " + GarageID + "  rate : " + rate);
 
         return rate;

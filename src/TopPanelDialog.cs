@@ -168,11 +168,11 @@ public class TopPanelDialog : BasePanelDialog
             profileCanvasGroup.blocksRaycasts = false;
         }
 
-        // "#" digits print nothing for zero, so a zero balance shows as blank text; larger values
-        // are grouped, e.g. 1234567 gives "1 234 567".
-        _money.text = _settingAssistant.Money.ToString("### ### ### ###");
-        _gold.text = _settingAssistant.Gold.ToString("### ### ### ###");
-        _respect.text = _settingAssistant.Respect.ToString("### ### ### ###");
+        // The last digit is "0", so a zero balance shows 0; larger values are grouped, e.g. 1234567
+        // gives "1 234 567".
+        _money.text = _settingAssistant.Money.ToString("### ### ### ##0");
+        _gold.text = _settingAssistant.Gold.ToString("### ### ### ##0");
+        _respect.text = _settingAssistant.Respect.ToString("### ### ### ##0");
         _levelText.text = string.Format("LEVEL {0}", GameManager.ins.GetCurrentLevel());
         _expirience.text = string.Format("{0}/{1}", _settingAssistant.Experience, GameManager.ins.GetExpForNextLevel());
         ExpView();

@@ -82,8 +82,7 @@ public class TrafficPool : MonoBehaviour
     public void SpawnBotOnWay(SAICWaypointsContainer way, TrafficCarType carType, Transform playerCarPos)
     {
         
-        // The range is compared with squared distances below, so 5..15 means roughly 2.2..3.9
-        // units.
+        // The range is in units from the player, e.g. 5..15.
         float distanceToCreate = Random.Range(spawnCarsDistance, spawnCarDistanceMax);
         float 
             currentDistance=0;
@@ -91,15 +90,16 @@ public class TrafficPool : MonoBehaviour
         for (int i = 0; i < way.waypoints.Count; i++)
         {
 
-            // The loop keeps the last waypoint farther than the limit, and the final iteration
-            // then always overrides it with the last index.
-            currentDistance = (playerCarPos.position - way.waypoints[i].position).sqrMagnitude;
+            // The first waypoint farther than the limit is taken (the next one if it was taken last
+            // time); with none that far the last index is used.
+            currentDistance = (playerCarPos.position - way.waypoints[i].position).magnitude;
             if (currentDistance > distanceToCreate)
             {
                 wayIndex = i;
                 if (wayIndex == lastWaypoint)
-                    wayIndex += 1;
+                    wayIndex = (wayIndex + 1) % way.waypoints.Count;
                 lastWaypoint = wayIndex;
+                break;
             }
 
             if (i >=way.waypoints.Count-1)

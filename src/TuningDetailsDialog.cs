@@ -198,9 +198,9 @@ public class TuningDetailsDialog : BasePanelDialog
 
             if (rim != 0)
             {
-                // A blocked rim steps backwards rather than on, and keeps stepping until it lands
-                // on a rim that isn't blocked.
-                ChangeRimsMinus(tun);
+                // A blocked rim steps on, and keeps stepping until it lands on a rim that isn't
+                // blocked.
+                ChangeRimsPlus(tun);
             }
         }
     }

@@ -16,10 +16,9 @@ public class TuningProduct
     public Color iconColor = Color.white;
 
     /// <summary>
-    /// When iconColor is not passed, the default is new Color(), which is transparent black and not
-    /// the white of the field's initialiser.
+    /// When iconColor is not passed, the icon stays white.
     /// </summary>
-    public TuningProduct(TuningDetailStates id, string ProductName, int GoldCost = 0, int MoneyCost = 0, Sprite sprite = null, string uID = "", ActionWithProduct actionWithProduct = ActionWithProduct.NONE, Color iconColor = new Color())
+    public TuningProduct(TuningDetailStates id, string ProductName, int GoldCost = 0, int MoneyCost = 0, Sprite sprite = null, string uID = "", ActionWithProduct actionWithProduct = ActionWithProduct.NONE, Color? iconColor = null)
     {
         this.id = id;
         this.ProductName = ProductName;
@@ -28,6 +27,6 @@ public class TuningProduct
         this.sprite = sprite;
         this.uID = uID;
         this.actionWithProduct = actionWithProduct;
-        this.iconColor = iconColor;
+        this.iconColor = iconColor ?? Color.white;
     }
 }

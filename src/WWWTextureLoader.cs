@@ -45,9 +45,11 @@ public class WWWTextureLoader : MonoBehaviour
         {
             // The bytes are PNG even when the path ends in .jpg. LoadPNG decodes by content, so
             // reading back works.
-            SaveImageToPath(pathForSave, www.texture);
+            // www.texture makes a new texture on each read, so it is read once.
+            Texture2D texture = www.texture;
+            SaveImageToPath(pathForSave, texture);
             // The callback runs only when the download had no error.
-            if (onSucces != null) onSucces.Invoke(www.texture);
+            if (onSucces != null) onSucces.Invoke(texture);
         }
 
         // Runs after both success and failure, ending this loader.

@@ -78,6 +78,8 @@ public class DanceTests : GameTest
         Assert.Equal("PLAY TIME: 0:40", player.curPlayTimeText.text);
         player.PlayDance();
         Play(() => Opened<GameplayDanceDialog>() != null);
+        Dialogs.Open<EventInfoDialog>(false, null, GameEventsManager.ins.selectedEvent.eventUID);
+        Assert.Contains("gameTypeNameText: DANCING", Program.ScreenText());
         Assert.Equal("EventScene", SceneManager.GetActiveScene().name);
         Assert.Equal(GameTypes.DANCING, GameSceneController.ins.gameType);
         Assert.Equal(40f, GameEventsManager.ins.curPlayTime);
@@ -162,6 +164,22 @@ public class DanceTests : GameTest
 
         Assert.Equal(hits, dance.hitsCount);
         Assert.Equal(accuracy, dance.percentOfAccuracyText.text);
+    }
+
+    [Fact]
+    public void AClassicItemTappedScoresByItsDistanceToTheMiddleAndCanBeTappedAgainOnceRespawned()
+    {
+        var dance = Dance<GameplayDanceDialog>("Classic");
+        dance.StartDance();
+        Play(() => dance.SpawnedButtonsArray.Count > 0);
+        Run(0.3f);
+
+        var item = dance.SpawnedButtonsArray[0];
+        item.OnPointerClick(null);
+        Assert.Equal("77%", dance.percentOfAccuracyText.text);
+        Play(() => !item.isBusy);
+        Play(() => item.isBusy);
+        Assert.True(item.GetComponent<CanvasGroup>().blocksRaycasts);
     }
 
     /// <summary>
@@ -321,5 +339,16 @@ public class DanceTests : GameTest
         Run(10);
 
         Assert.Equal(cars, TrafficPool.ins.BotsList.Count(b => b.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void ATrafficCarSpawnsAtTheFirstWaypointFarEnoughFromThePlayer()
+    {
+        FreeRide();
+        var way = Object.FindObjectOfType<CitySector>().ways[0];
+
+        TrafficPool.ins.SpawnBotOnWay(way, TrafficCarType.NONE, way.waypoints[3]);
+
+        Assert.Equal(1, TrafficPool.ins.BotsList.Single(b => b.gameObject.activeSelf).currentWaypoint);
     }
 }

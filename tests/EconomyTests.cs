@@ -200,6 +200,7 @@ public class EconomyTests : GameTest
     [InlineData(19969, 19968, false, true, true, false)]
     [InlineData(459265, 19968, false, true, true, true)]
     [InlineData(459265, 19968, true, true, true, false)]
+    [InlineData(2975233, 100, false, false, false, false)]
     public void PassingALevelOpensLevelUpWithTheRatingFromThreeAndTheGiftCarAtTwentyFive(int experience, int gained, bool giftTaken, bool levelUp, bool rateUs, bool gift)
     {
         Boot();

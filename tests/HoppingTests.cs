@@ -236,6 +236,10 @@ public class HoppingTests : GameTest
         Boot();
         RivalPostsHops(15f, 10f);
         Environment.SetEnvironmentVariable("FB_USER_ID", "me");
+        var saved = new LastHoppingData();
+        saved.HoppingSeconds3.Add(5f);
+        saved.PushDownSeconds3.Add(4f);
+        Player.LastHopping = saved;
         OpenMap();
         Item("1").PlayLocation();
 
@@ -252,5 +256,8 @@ public class HoppingTests : GameTest
         Assert.Contains("opponentNameText: Rival", Program.ScreenText());
         Assert.InRange(match.timeToEndRound, 0f, 10f);
         Assert.Equal(2, match.opponentHopCounter);
+        RunUntil(() => match.round == 2 && match.timeToEndRound > 1f && match.timeToEndRound < 20f);
+        Assert.Equal(new[] { 5f }, match.opponentHoppingData.lastHoppingData.HoppingSeconds3);
+        Assert.Equal(new[] { 4f }, match.opponentHoppingData.lastHoppingData.PushDownSeconds3);
     }
 }

@@ -282,6 +282,9 @@ public class ServicesTests : GameTest
         var lights = Add<OrangeLightsAnimator>("Lights");
         var mover = Add<DotweenAnimationStartEnd>("Mover");
         var turner = Add<DotweenAnimationRotation>("Turner");
+        var looker = Add<LookAtYRotation>("Looker");
+        looker.target = new GameObject("Target").transform;
+        looker.target.position = new Vector3(0, 5, 10);
         lights.duration = 1f;
         mover.target.localPosition = new Vector3(10, 0, 0);
         turner.angles = new Vector3(0, 90, 0);
@@ -298,6 +301,7 @@ public class ServicesTests : GameTest
         Run(0.5f);
         Assert.InRange(spinner.animTransform.localEulerAngles.z, 90f, 270f);
         Assert.InRange(lights.mat.GetColor("_TintColor").a, 0.1f, 0.9f);
+        Assert.Equal(0f, looker.transform.forward.y, 3);
         Assert.InRange(mover.transform.localPosition.x, 1f, 9f);
         Assert.InRange(turner.transform.eulerAngles.y, 10f, 80f);
         Assert.NotEqual(Color.white, Mini.background.color);
@@ -355,7 +359,7 @@ public class ServicesTests : GameTest
         car.FindCarParts();
         car.ApplyDefaultMaterialsToCarParts();
         var english = Track("Assets/Localization_MG/LocalizationFiles/English.txt");
-        File.WriteAllText(english, "HELLO_Hello\n");
+        File.WriteAllText(english, "HELLO_Hello\nWRONG_MOVE_Wrong move!\n");
         var cwd = Directory.GetCurrentDirectory();
         Directory.SetCurrentDirectory(Folder);
         try { LocalizationManager.AddNewKey("BYE", "Bye"); } finally { Directory.SetCurrentDirectory(cwd); }
@@ -376,6 +380,6 @@ public class ServicesTests : GameTest
         Assert.Equal(2975232, GameManager.ins.levelsExp.Last());
         Assert.Equal(new[] { "Cruising", "Hydraulics", "Lowdown" }, Music.gameMusicPatches);
         Assert.Equal("Glossy", car.body.sharedMaterial.name);
-        Assert.Equal(new[] { "HELLO_Hello", "BYE_Bye" }, File.ReadAllLines(english));
+        Assert.Equal(new[] { "HELLO_Hello", "WRONG_MOVE_Wrong move!", "BYE_Bye" }, File.ReadAllLines(english));
     }
 }

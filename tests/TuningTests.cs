@@ -157,7 +157,11 @@ public class TuningTests : GameTest
         Opened<TuningDialog>().OpenRimsDialog();
         Run(0.2f);
         var rims = Opened<BuyRimsDialog>();
+        Array.ForEach(Car.wheelsAxis, w => w.tire.rimScale = new Vector3(1.1f, 1.1f, 1.1f));
         rims.SelectRim(2);
+        Assert.All(Car.wheelsAxis, w => Assert.Equal(w.tire.rimScale, w.wheel.transform.localScale));
+        var views = Field<Transform>(rims, "_Content").GetComponentsInChildren<RimItemView>();
+        Assert.Equal(new[] { "500 10", "1000 20" }, views.Select(v => v.costMoneyText.text + " " + v.costGoldText.text));
         if (gold) rims.BuySelectedRimForGold(); else rims.BuySelectedRimForMoney();
         Run(0.2f);
 
