@@ -80,13 +80,13 @@ public class CarShopDialog : BaseDialog
 
     public void BuyCarForGold() 
     {
-        var Action = new Action(() => 
+        var action = new Action(() => 
         {
             CarManager.ins.BuySelectedCarForGold();
         });
 
         // The purchase only happens after the player confirms in the confirmation dialog.
-        _dialogManager.Open<AreYouSureDialog>(param: new object[] { LeanLocalization.GetTranslationText("are_you_sure_buy_car"), Action });
+        _dialogManager.Open<AreYouSureDialog>(param: new object[] { LeanLocalization.GetTranslationText("are_you_sure_buy_car"), action });
     }
 
     public void BuyCarForMoney()
@@ -103,7 +103,7 @@ public class CarShopDialog : BaseDialog
     {
         // Runs after confirmation; the gold check below happens before the prompt, not when this
         // action runs.
-        var test = new Action(() =>
+        var unlockCar = new Action(() =>
         {
             als.SetOpenedCar(CarManager.ins.currentCarData.carID);
             ManagerLocator.Get<ICreditsManager>().TakeCurrency("GOLD_CURRENCY_ITEM_ID", (int)car.goldForUnlockNow);
@@ -113,7 +113,7 @@ public class CarShopDialog : BaseDialog
 
         if (als.Gold >= (int)car.goldForUnlockNow)
         {
-            _dialogManager.Open<AreYouSureDialog>(param: new object[] { LeanLocalization.GetTranslationText("are_you_sure_unlock_car"), test });
+            _dialogManager.Open<AreYouSureDialog>(param: new object[] { LeanLocalization.GetTranslationText("are_you_sure_unlock_car"), unlockCar });
         }
         else 
         {

@@ -40,9 +40,9 @@ public class ClapCamera : MonoBehaviour
     {
         // GetComponentsInChildren includes the root itself, so it is removed to leave only the
         // camera points.
-        List<Transform> transforms2 = locationParams.danceCameraPatch.GetComponentsInChildren<Transform>().ToList();
-        transforms2.Remove(locationParams.danceCameraPatch);
-        transforms = transforms2;
+        List<Transform> cameraPoints = locationParams.danceCameraPatch.GetComponentsInChildren<Transform>().ToList();
+        cameraPoints.Remove(locationParams.danceCameraPatch);
+        transforms = cameraPoints;
         // lastChange is set to zero so the first point is applied at once; ChangePos steps the
         // counter from -1 to it.
         lastChange = 0;

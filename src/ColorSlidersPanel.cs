@@ -37,9 +37,9 @@ public class ColorSlidersPanel : MonoBehaviour
 	/// </summary>
 	public Color GetOnlyCurrentColorWitoutBrightnes()
 	{
-		HSBColor blackColor = new HSBColor(CurrentColorHSB.h, 1, 1, 1);
+		HSBColor hueColor = new HSBColor(CurrentColorHSB.h, 1, 1, 1);
 
-		return blackColor.ToColor();
+		return hueColor.ToColor();
 	}
 
 	public void ApplyColor()

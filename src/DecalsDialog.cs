@@ -31,12 +31,12 @@ public class DecalsDialog : BaseDialog
 
         if (list == null || list.Count <= 0) return;
 
-        foreach (var shopDecal in list)
+        foreach (var decal in list)
         {
             var newItem = Instantiate(decalsDialogItemPrefab);
             newItem.transform.SetParent(content);
             newItem.transform.localScale = Vector3.one;
-            newItem.SetData(shopDecal, this);
+            newItem.SetData(decal, this);
    
         }
     }

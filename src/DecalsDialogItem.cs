@@ -8,16 +8,16 @@ public class DecalsDialogItem : MonoBehaviour, IPointerClickHandler
     public DecalsDialog dialog;
     public Image image;
 
-    public void SetData(DecalData shopDecal, DecalsDialog dialog)
+    public void SetData(DecalData decalData, DecalsDialog dialog)
     {
         this.dialog = dialog;
-        this.decal = shopDecal;
+        this.decal = decalData;
 
-        ShopDecal d = NewDecalsManager.ins.GetDecalByID(decal.spriteID);
+        ShopDecal shopDecal = NewDecalsManager.ins.GetDecalByID(decal.spriteID);
 
         decal.color.a = 1;
         image.color = decal.color;
-        image.sprite = d.sprite;
+        image.sprite = shopDecal.sprite;
     }
 
     public void OnPointerClick(PointerEventData eventData)

@@ -11,9 +11,9 @@ public class EditDecalDialog : BaseDialog
         GarageCameraAnimations.ins.camOrbit.enabled = false;
         DecalData data = (DecalData)param[0];
 
-        CarSettings c = CarManager.ins.lastSpawnedCar;
+        CarSettings car = CarManager.ins.lastSpawnedCar;
 
-        var lastDecal = c.decalTransforms.FirstOrDefault(f => f.data.uID.Equals(data.uID));
+        var lastDecal = car.decalTransforms.FirstOrDefault(f => f.data.uID.Equals(data.uID));
 
         if (lastDecal != null)
         {
@@ -22,7 +22,7 @@ public class EditDecalDialog : BaseDialog
 
         } else
         {
-            NewDecalsManager.ins.InstanceNewDecal(c, data, true);
+            NewDecalsManager.ins.InstanceNewDecal(car, data, true);
         }
 
 

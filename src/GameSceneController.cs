@@ -167,12 +167,12 @@ public class GameSceneController : MonoBehaviour
         // "1" loads "Locations/1". If it is missing, Load returns null and Instantiate throws.
         var locationPrefab = Resources.Load(string.Format("Locations/{0}", gameEvent.locationData.locationID)) as GameObject;
         var spawned = Instantiate(locationPrefab, Vector3.zero, Quaternion.identity);
-        var params1 = spawned.GetComponent<LocationParams>();
-        Debug.Log("location  loaded" + params1.name);
-        params1.transform.position = Vector3.zero;
+        var locationParams = spawned.GetComponent<LocationParams>();
+        Debug.Log("location  loaded" + locationParams.name);
+        locationParams.transform.position = Vector3.zero;
         // Each loaded venue replaces the scene-wide skybox.
-        RenderSettings.skybox = params1.skybox;
-        return params1;
+        RenderSettings.skybox = locationParams.skybox;
+        return locationParams;
     }
 
     public Transform FindLocationPos(string locationId)

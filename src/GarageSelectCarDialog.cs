@@ -43,8 +43,8 @@ public class GarageSelectCarDialog : BaseDialog
     public override void UpdateView()
     {
         _friendsButton.SetActive(FB.IsLoggedIn);   
-        var carsCount = CarManager.ins.GarageCars;
-        var hasCars = carsCount.Count > 0;
+        var garageCars = CarManager.ins.GarageCars;
+        var hasCars = garageCars.Count > 0;
 
         _TuningCars.SetActive(hasCars);
         _mapButton.SetActive(hasCars);
@@ -63,8 +63,8 @@ public class GarageSelectCarDialog : BaseDialog
     void OnEnable ()
 	{
         bool selectLastCar = ManagerLocator.Get<INavigationManager>().GetParam<bool>("SelectLastCar");
-        var carsCount = CarManager.ins.GarageCars;
-        if (carsCount.Count > 0)
+        var garageCars = CarManager.ins.GarageCars;
+        if (garageCars.Count > 0)
         {
             if (selectLastCar)
             {

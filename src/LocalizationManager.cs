@@ -17,14 +17,14 @@ public class LocalizatonModel
         {
             dictionary.Clear();
         }
-        foreach (var i in fileLines)
+        foreach (var line in fileLines)
         {
             // The key is the text before the last '_', as keys such as WRONG_MOVE hold underscores.
             // A duplicate key throws from Dictionary.Add.
-            if (i.Contains("_"))
+            if (line.Contains("_"))
             {
-                int s = i.LastIndexOf('_');
-                dictionary.Add(i.Substring(0, s), i.Substring(s + 1));
+                int separatorIndex = line.LastIndexOf('_');
+                dictionary.Add(line.Substring(0, separatorIndex), line.Substring(separatorIndex + 1));
             }
         }
         language = languageName;

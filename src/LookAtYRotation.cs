@@ -9,8 +9,8 @@ public class LookAtYRotation : MonoBehaviour {
 		
 		
 		// The target's height over this object along target.up is removed, so only Y turns.
-		float angleY = Vector3.Dot(target.up,target.position - transform.position);
-		Vector3 newTarget =	target.position - (target.up * angleY);
+		float height = Vector3.Dot(target.up,target.position - transform.position);
+		Vector3 newTarget =	target.position - (target.up * height);
 		transform.LookAt(newTarget,target.up);
 	}
 }

@@ -173,7 +173,7 @@ public class SelectEventDialog : BasePopUpDialog
 	{
 		// The location is marked opened before the gold is taken, and both happen only after the
 		// player confirms.
-		Action action2 =
+		Action unlockLocation =
 			() =>
 			{
 				als.SetOpenedLocation(data.locationID);
@@ -186,7 +186,7 @@ public class SelectEventDialog : BasePopUpDialog
 		{
 			_dialogManager
 				.Open<AreYouSureDialog>(false, null,
-					LeanLocalization.GetTranslationText("are_you_sure_unlock_location"), action2);
+					LeanLocalization.GetTranslationText("are_you_sure_unlock_location"), unlockLocation);
 		}
 		else
 		{

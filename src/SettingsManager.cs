@@ -11,8 +11,8 @@ public class SettingsManager : ISettingsManager, IManager
 	private int version = 22;
 	public SettingsManager()
 	{
-		var v = Get<int>("version", 0);
-		if (v < version)
+		var savedVersion = Get<int>("version", 0);
+		if (savedVersion < version)
 		{
 			Clear();
 			Set("version",version);
@@ -22,18 +22,18 @@ public class SettingsManager : ISettingsManager, IManager
 	{
 		if (typeof(T) == typeof(int))
 		{
-			var obj = Convert.ToInt32(value);
-			ObscuredPrefs.SetInt (key, obj);
+			var intVal = Convert.ToInt32(value);
+			ObscuredPrefs.SetInt (key, intVal);
 		} 
 		else if (typeof(T) == typeof(float))
 		{
-			var obj = Convert.ToSingle(value);
-			ObscuredPrefs.SetFloat (key, obj);
+			var floatVal = Convert.ToSingle(value);
+			ObscuredPrefs.SetFloat (key, floatVal);
 		} 
 		else if (typeof(T) == typeof(long))
 		{
-			var obj = Convert.ToInt64(value);
-			ObscuredPrefs.SetLong(key, obj);
+			var longVal = Convert.ToInt64(value);
+			ObscuredPrefs.SetLong(key, longVal);
 		}
 		else if (typeof(T) == typeof(bool))
 		{
@@ -48,10 +48,10 @@ public class SettingsManager : ISettingsManager, IManager
 		}
 		else if (typeof(T) == typeof(DateTime))
 		{
-			DateTime ddd = Convert.ToDateTime(value);
+			DateTime date = Convert.ToDateTime(value);
 			// The DateTime is kept as its ToBinary long written as a string, which keeps the Kind.
 			// Get parses it back with Convert.ToInt64.
-			ObscuredPrefs.SetString(key, ddd.ToBinary().ToString());
+			ObscuredPrefs.SetString(key, date.ToBinary().ToString());
 		}
 		else
 		{
@@ -85,8 +85,8 @@ public class SettingsManager : ISettingsManager, IManager
 		}
 		else if (typeof(T) == typeof(DateTime))
 		{
-			long l =  Convert.ToInt64(ObscuredPrefs.GetString(key));
-			obj = DateTime.FromBinary(l);
+			long binaryDate =  Convert.ToInt64(ObscuredPrefs.GetString(key));
+			obj = DateTime.FromBinary(binaryDate);
 		
 		}
 		else

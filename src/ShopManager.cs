@@ -75,11 +75,11 @@ public class ShopManager : MonoBehaviour
 		if (product.id.Equals(TuningDetailStates.DECALS))
 		{
 			var original = CarManager.ins.GetCarByGarageId(CarManager.ins.currentCarData.GarageID);
-			var original2 = original.tuning;
+			var garageTuning = original.tuning;
 			if (product.actionWithProduct == ActionWithProduct.REMOVED)
 			{
 				// First throws if the garage car no longer holds a decal with this uID.
-				tunedCarData.tuning.decals.Add(original2.decals.First(f => f.uID.Equals(product.uID)));
+				tunedCarData.tuning.decals.Add(garageTuning.decals.First(f => f.uID.Equals(product.uID)));
 			}
 			if (product.actionWithProduct == ActionWithProduct.ADDED)
 			{
@@ -87,7 +87,7 @@ public class ShopManager : MonoBehaviour
 			}
 			if (product.actionWithProduct == ActionWithProduct.CHANGED)
 			{
-				var decalOriginal = original2.decals.First(s => s.uID.Equals(product.uID));
+				var decalOriginal = garageTuning.decals.First(s => s.uID.Equals(product.uID));
 				tunedCarData.tuning.decals.First(s => s.uID.Equals(product.uID)).Replace(decalOriginal);
 			}
 		}
@@ -212,8 +212,8 @@ public class ShopManager : MonoBehaviour
 			}
 			// A decal whose uID is missing from the original is new and is charged the shop
 			// decal's price.
-			var shopDecal1 = shopDecals.First(f => f.data.spriteID.Equals(decal.spriteID));
-			exListDecalProducts.Add(new TuningProduct(TuningDetailStates.DECALS, "Add Decal", GoldCost: shopDecal1.price, sprite: shopDecal1.sprite, uID: decal.uID, actionWithProduct: ActionWithProduct.ADDED));		//Новый TuningProduct - продакт.
+			var addedShopDecal = shopDecals.First(f => f.data.spriteID.Equals(decal.spriteID));
+			exListDecalProducts.Add(new TuningProduct(TuningDetailStates.DECALS, "Add Decal", GoldCost: addedShopDecal.price, sprite: addedShopDecal.sprite, uID: decal.uID, actionWithProduct: ActionWithProduct.ADDED));		//Новый TuningProduct - продакт.
 
 		}
 		// Original decals whose uID is gone from the tuned car are listed as removals, also at 0
@@ -223,8 +223,8 @@ public class ShopManager : MonoBehaviour
 			var exDecal = tuning.decals.FirstOrDefault(f => f.uID.Equals(decal.uID));
 			if (exDecal == null)
 			{
-				var shopDecal1 = shopDecals.First(f => f.data.spriteID.Equals(decal.spriteID));
-				exListDecalProducts.Add(new TuningProduct(TuningDetailStates.DECALS, "Delete Decal", GoldCost: 0, sprite: shopDecal1.sprite, uID: decal.uID, actionWithProduct: ActionWithProduct.REMOVED));//Новый TuningProduct - продакт.
+				var shopDecal = shopDecals.First(f => f.data.spriteID.Equals(decal.spriteID));
+				exListDecalProducts.Add(new TuningProduct(TuningDetailStates.DECALS, "Delete Decal", GoldCost: 0, sprite: shopDecal.sprite, uID: decal.uID, actionWithProduct: ActionWithProduct.REMOVED));//Новый TuningProduct - продакт.
 			}
 		}
 		return exListDecalProducts;//Возвращает список изменений.

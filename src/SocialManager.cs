@@ -286,8 +286,8 @@ public class SocialManager : MonoBehaviour
         FB.API("/me/friends", HttpMethod.GET, delegate (IGraphResult result)
         {
             Debug.Log(result.RawResult);
-            Dictionary<string, object> d = Facebook.MiniJSON.Json.Deserialize(result.RawResult) as Dictionary<string, object>;
-            List<object> data = d["data"] as List<object>;
+            Dictionary<string, object> response = Facebook.MiniJSON.Json.Deserialize(result.RawResult) as Dictionary<string, object>;
+            List<object> data = response["data"] as List<object>;
             foreach (var item in data)
             {
                 Dictionary<string, object> info = item as Dictionary<string, object>;
@@ -311,10 +311,10 @@ public class SocialManager : MonoBehaviour
         string data = string.Empty;
         FB.AppRequest(message, null, to, null, null, data, string.Empty, delegate (IAppRequestResult result)
         {
-            Dictionary<string, object> deserializer = Facebook.MiniJSON.Json.Deserialize(result.RawResult) as Dictionary<string, object>;
+            Dictionary<string, object> response = Facebook.MiniJSON.Json.Deserialize(result.RawResult) as Dictionary<string, object>;
             // A cancelled dialog leaves no "to" key and this cast or lookup throws.
-            List<object> reqWs = (List<object>)deserializer["to"];
-            callback(reqWs.Count);
+            List<object> recipients = (List<object>)response["to"];
+            callback(recipients.Count);
 
         });
     }

@@ -102,11 +102,11 @@ public class UIManager : MonoBehaviour
 
         // Child objects whose names match a UIState become entries. Other names, or a repeated
         // state, throw and are skipped by the empty catch.
-        foreach (Transform obj in uiStatesObject)
+        foreach (Transform child in uiStatesObject)
         {
             try
             {
-                uistates.Add((UIState)Enum.Parse(typeof(UIState), obj.name), obj.gameObject.GetComponent<Canvas>());
+                uistates.Add((UIState)Enum.Parse(typeof(UIState), child.name), child.gameObject.GetComponent<Canvas>());
             }
             catch 
             {
@@ -120,10 +120,10 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void OnClick(string cmd)
     {
-        var sendMessage = this.GetType();
-        var p = sendMessage.GetMethod(cmd);
-        if (p != null)
-            p.Invoke(this, null);
+        var type = this.GetType();
+        var method = type.GetMethod(cmd);
+        if (method != null)
+            method.Invoke(this, null);
     }
 
 
