@@ -36,7 +36,7 @@ public class DataFilesLoader<T>
     {
         _data = (T)data;
 
-        if ((object)_data != null)
+        if (_data != null)
         {
             UpdateData();
         }

@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour
         levelsExp = new int[maxLevel];
         for (int i = 1; i < levelsExp.Length; i++)
         {
-            var temp = (float)baseXpForStart * (float)percentMultpler / (float)100 * (float)100 * xpMultipler;
+            var temp = (float)baseXpForStart * percentMultpler / 100f * 100f * xpMultipler;
             levelsExp[i] = levelsExp[i-1]+ (int)temp;
         }
 

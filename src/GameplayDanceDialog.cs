@@ -252,8 +252,8 @@ public class GameplayDanceDialog : BaseDialog
         }
 
         
-        rewards.Add(new EventReward(CurrencyItemID.MONEY_CURRENCY_ITEM_ID,(int)moneyReward));
-        rewards.Add(new EventReward(CurrencyItemID.EXPERIENCE,(int)expReward));
+        rewards.Add(new EventReward(CurrencyItemID.MONEY_CURRENCY_ITEM_ID,moneyReward));
+        rewards.Add(new EventReward(CurrencyItemID.EXPERIENCE,expReward));
         rewards.Add(new EventReward(CurrencyItemID.RESPECT,1));
 
     }

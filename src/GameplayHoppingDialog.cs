@@ -452,7 +452,7 @@ public class GameplayHoppingDialog : BaseDialog
 
             // With no bet, the player gets only half the hopping experience and no money. With a
             // bet of 100, the player gets 200 money and the full experience.
-            if ((int)GameEventsManager.ins.CurrentBet == 0)
+            if (GameEventsManager.ins.CurrentBet == 0)
             {
                 rewardMoneyText.gameObject.SetActive(false);
                 rewardExpText.text = ((int)GameEventsManager.ins.Gamebalance.expForHopping / 2).ToString();
@@ -460,9 +460,9 @@ public class GameplayHoppingDialog : BaseDialog
             }
             else
             {
-                ManagerLocator.Get<ICreditsManager>().GiveReward(CurrencyItemID.MONEY_CURRENCY_ITEM_ID, ((int)GameEventsManager.ins.CurrentBet) * 2, false, false);
+                ManagerLocator.Get<ICreditsManager>().GiveReward(CurrencyItemID.MONEY_CURRENCY_ITEM_ID, GameEventsManager.ins.CurrentBet * 2, false, false);
                 ManagerLocator.Get<ICreditsManager>().GiveReward(CurrencyItemID.EXPERIENCE, ((int)GameEventsManager.ins.Gamebalance.expForHopping), false, false);
-                rewardMoneyText.text = ((int)GameEventsManager.ins.CurrentBet * 2).ToString();
+                rewardMoneyText.text = (GameEventsManager.ins.CurrentBet * 2).ToString();
                 rewardExpText.text = (GameEventsManager.ins.Gamebalance.expForHopping).ToString();
             }
             SaveLastHoppingResults();
