@@ -99,16 +99,14 @@ public class CarManager : MonoBehaviour {
 	[ContextMenu("SortCarsByCost")]
 	public void SortCarsByCost()
 	{
-		var tempData = shopCars;
 		// OrderBy is stable, so cars with equal cost keep their relative order.
-		shopCars = tempData.OrderBy(o => o.GoldCost).ToList();
+		shopCars = shopCars.OrderBy(o => o.GoldCost).ToList();
 	}
 
 	[ContextMenu("SortCarsByUnlockLevels")]
 	public void SortCarsByUnlockLevels()
 	{
-		var tempData = shopCars;
-		shopCars = tempData.OrderBy(o => o.UnlockLevel).ToList();
+		shopCars = shopCars.OrderBy(o => o.UnlockLevel).ToList();
 	}
 
 	[ContextMenu("ChangeMoneyCostWithGoldCourse")]
@@ -118,8 +116,7 @@ public class CarManager : MonoBehaviour {
 		{
 			// Sets the money price from the gold price. Example: goldCost 40 at goldCourse 25
 			// gives moneyCost 1000. The discount is not applied.
-			int tempvar = carInShop.goldCost * goldCourse;
-			carInShop.moneyCost = tempvar;
+			carInShop.moneyCost = carInShop.goldCost * goldCourse;
 		}
 	}
 
@@ -473,8 +470,7 @@ public class CarManager : MonoBehaviour {
 
 	public CarData GetOriginalCurrentCarData()
 	{
-		var tempCars = GarageCars;
-		return tempCars[_settingAssistant.CurrentSlectedCarNumber];
+		return GarageCars[_settingAssistant.CurrentSlectedCarNumber];
 	}
 
 	public void BuyCarAndChangeId(CarData purchasedCar)

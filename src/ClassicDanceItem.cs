@@ -44,10 +44,9 @@ public class ClassicDanceItem : MonoBehaviour, IPointerClickHandler
         // 100 at the center, falling as squared distance grows, e.g. 0.0425 / 0.085 gives 50; it
         // goes negative past maxDist.
         float percente = dist / maxDist;
-        float percente2 = percente * 100;
+        float distancePercent = percente * 100;
 
-        int percente3 = 100 - (int)percente2;
-        return percente3;
+        return 100 - (int)distancePercent;
     }
 
     public void Spwan()

@@ -252,14 +252,12 @@ public class ShopManager : MonoBehaviour
 
 	public int GetRimsCount()
 	{
-		var obj = Resources.LoadAll<RimSettings>("Rims");
-		return obj.Length;
+		return Resources.LoadAll<RimSettings>("Rims").Length;
 	}
 
 	public int GetTiresCount()
 	{
-		var obj = Resources.LoadAll<TireSettings>("Tires");
-		return obj.Length;
+		return Resources.LoadAll<TireSettings>("Tires").Length;
 	}
 	/// <summary>
 	/// Сравнение покраски детели.

@@ -199,7 +199,6 @@ public class TopPanelDialog : BasePanelDialog
 
         // If both thresholds are equal the divisor is 0 and the float result is Infinity or NaN
         // rather than an exception.
-        float _value = cur_exp / next_exp;
-        _expSlider.fillAmount = _value;
+        _expSlider.fillAmount = cur_exp / next_exp;
     }
 }
