@@ -6,7 +6,7 @@ using DG.Tweening;
 using SmartLocalization;
 using UnityEngine.Purchasing;
 using System;
-using Lean.MidaRa;
+using Lean.Localization;
 
 
 /// <summary>

@@ -1,17 +1,14 @@
-namespace Lean.MidaRa
+/// <summary>
+/// What the player is doing; GameManager keeps the current and the previous one.
+/// </summary>
+public enum GameState
 {
-    /// <summary>
-    /// What the player is doing; GameManager keeps the current and the previous one.
-    /// </summary>
-    public enum GameState
-    {
-        NONE,
-    }
+    NONE,
+}
 
-    /// <summary>
-    /// The kind of match the player is in.
-    /// </summary>
-    public class BaseGameType
-    {
-    }
+/// <summary>
+/// The kind of match the player is in.
+/// </summary>
+public class BaseGameType
+{
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Lean.MidaRa;
+using Lean.Localization;
 public class MaterialTypeSelector : MonoBehaviour, IPointerClickHandler
 {
     public Toggle toggle;

@@ -4,7 +4,7 @@ using DG.Tweening;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
-using Lean.MidaRa;
+using Lean.Localization;
 
 /// <summary>
 /// Slide-out music panel that shows the current track and drives MusicManager.
